@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Runs in the editor, where ticking a boolean in the inspector acts as a one-shot button that
+/// clears itself on the next Update.
+/// </summary>
+[ExecuteInEditMode]
+public class Lodhandler : MonoBehaviour
+{
+	public List<GameObject> Alllodobjects;
+
+	public bool Disableobjects;
+
+	public bool Disablelods;
+
+	public bool Enablelods;
+
+	private void Start()
+	{
+		// Start appends without clearing, so every run in the editor adds the same LOD objects
+		// again and creates duplicates.
+		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
+		for (int i = 0; i < componentsInChildren.Length; i++)
+		{
+			if ((bool)componentsInChildren[i].GetComponent<LODGroup>())
+			{
+				Alllodobjects.Add(componentsInChildren[i].gameObject);
+			}
+		}
+	}
+
+	private void Update()
+	{
+		if (Disableobjects)
+		{
+			Disableobjects = false;
+			for (int i = 0; i < Alllodobjects.Count; i++)
+			{
+				// GetChild throws rather than returning null when the index is out of range, so
+				// every LOD object needs at least two children.
+				if ((bool)Alllodobjects[i].transform.GetChild(0))
+				{
+					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(value: false);
+				}
+				if ((bool)Alllodobjects[i].transform.GetChild(1))
+				{
+					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(value: false);
+				}
+				// After hiding both children, only one whose name contains "Low" is shown again,
+				// leaving the low detail model visible.
+				if (Alllodobjects[i].transform.GetChild(0).name.Contains("Low"))
+				{
+					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(value: true);
+				}
+				if (Alllodobjects[i].transform.GetChild(1).name.Contains("Low"))
+				{
+					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(value: true);
+				}
+			}
+		}
+		if (Disablelods)
+		{
+			Disablelods = false;
+			for (int j = 0; j < Alllodobjects.Count; j++)
+			{
+				if ((bool)Alllodobjects[j].GetComponent<LODGroup>())
+				{
+					Alllodobjects[j].GetComponent<LODGroup>().enabled = false;
+				}
+			}
+		}
+		if (Enablelods)
+		{
+			Enablelods = false;
+			for (int k = 0; k < Alllodobjects.Count; k++)
+			{
+				if ((bool)Alllodobjects[k].GetComponent<LODGroup>())
+				{
+					Alllodobjects[k].GetComponent<LODGroup>().enabled = true;
+				}
+			}
+		}
+	}
+}
