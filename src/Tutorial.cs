@@ -20,7 +20,7 @@ public class Tutorial : MonoBehaviour {
             gameObject.SetActive(false);
             return;
         }
-
+        Obj = this;
     }
     /// <summary>
     /// Every button starts non-clickable, with Jump and Crouch hidden. Later steps unlock them one
