@@ -32,9 +32,7 @@ public class CreateAIfromchopper : MonoBehaviour
 			return;
 		}
 		Dropped++;
-		// Spread sideways so that the skydivers do not fall onto each other.
-		Vector3 pos = transform.position - transform.up * 5f + transform.right * Random.Range(-30f, 30f);
-		GameObject skydiver = Instantiate(AIskydiver, pos, transform.rotation);
+		GameObject skydiver = Instantiate(AIskydiver, transform.position - transform.up * 5f, transform.rotation);
 		skydiver.name = "AIskydiver" + Dropped;
 		skydiver.SetActive(true);
 	}

@@ -11,7 +11,7 @@ public class CreateAIplayer : MonoBehaviour
 	{
 		Vector3 rot = transform.eulerAngles;
 		GameObject enemy = Instantiate(Groundenemy, transform.position, Quaternion.Euler(0f, rot.y, 0f));
-		enemy.name = name + " ground";
+		enemy.name = name + "_ground";
 		enemy.SetActive(true);
 		if (UIcontrol.Obj)
 			UIcontrol.Obj.AllAIagents.Add(enemy.GetComponent<AIproperties>());

@@ -434,6 +434,7 @@ namespace GameStart
 			// The final shot: a bullet followed by its own camera.
 			player.Finalset = Obj("Finalset", cam, false);
 			var bulletGo = Box("Finalbullet", player.Finalset, Vector3.zero, new Vector3(0.1f, 0.1f, 0.1f));
+			bulletGo.transform.localPosition = Vector3.zero;
 			bulletGo.GetComponent<BoxCollider>().isTrigger = true;
 			var bullet = bulletGo.Add<Finalbullet>();
 			bullet.Bulletobj = bulletGo.Add<Rigidbody>();

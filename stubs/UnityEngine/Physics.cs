@@ -204,6 +204,7 @@ namespace UnityEngine
 				b.velocity *= Mathf.Clamp01(1f - b.drag * dt);
 				var self = b.GetComponent<Collider>();
 				var now = new HashSet<Collider>();
+				Vector3 from = self != null ? self.Center : Vector3.zero;
 				for (int axis = 0; axis < 3; axis++)
 				{
 					float d = b.velocity[axis] * dt;
@@ -216,7 +217,7 @@ namespace UnityEngine
 				}
 				if (self != null && self.Usable)
 					foreach (var o in All)
-						if ((o.isTrigger || self.isTrigger) && o != self && !Own(self, o) && Overlap(self, o)) now.Add(o);
+						if ((o.isTrigger || self.isTrigger) && o != self && !Own(self, o) && Overlap(from, self, o)) now.Add(o);
 				foreach (var o in now.Where(o => !b.touching.Contains(o)).ToList())
 				{
 					if (o.isTrigger || self.isTrigger)
@@ -234,10 +235,13 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Overlap(Collider a, Collider b)
+		/// <summary>Whether the box of a, swept from the centre it had at from to where it is now, meets b.</summary>
+		static bool Overlap(Vector3 from, Collider a, Collider b)
 		{
-			Vector3 d = a.Center - b.Center, e = a.Extents + b.Extents;
-			return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+			Vector3 to = a.Center, e = a.Extents, oc = b.Center, oe = b.Extents;
+			for (int i = 0; i < 3; i++)
+				if (Math.Max(from[i], to[i]) + e[i] <= oc[i] - oe[i] || Math.Min(from[i], to[i]) - e[i] >= oc[i] + oe[i]) return false;
+			return true;
 		}
 	}
 }
