@@ -21,6 +21,7 @@ public class Tutorial : MonoBehaviour {
             return;
         }
         Obj = this;
+
     }
     /// <summary>
     /// Every button starts non-clickable, with Jump and Crouch hidden. Later steps unlock them one

@@ -462,6 +462,8 @@ public class UIcontrol : MonoBehaviour
 	public void Gotohomenow()
 	{
    
+        // The pause page leads here, and the menu needs time running again.
+        Hidepauseset();
 		Resources.UnloadUnusedAssets();
         // Random.Range with ints excludes the upper bound. RandomLoadingtexts needs at least one
         // entry, because Range(0, 0) returns 0 and the lookup would throw.

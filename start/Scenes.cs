@@ -80,7 +80,7 @@ namespace GameStart
 			menu.Bganim = bg.gameObject.Add<Animator>();
 			menu.Bgimage = bgimage;
 			menu.Fadeobj = Ui("Fadeobj", canvas, false);
-			var loadingset = Ui("Loadingset", canvas);
+			var loadingset = Ui("Loadingset", canvas, false);
 			var bar = loadingset.Add<Loadinganim>();
 			bar._ProgressBarSlider = Image("Progressbar", loadingset);
 			bar._Loadingnumbertext = Text("Loadingnumber", loadingset);
@@ -392,6 +392,7 @@ namespace GameStart
 			}
 			var launcher = player.Allguns[15].transform.GetChild(0).gameObject.Add<Projectile>();
 			launcher.barrelEnd = Obj("Barrel", player.Allguns[15], new Vector3(0, 0, 0.9f)).transform;
+			launcher.Force = 3000f;
 			fire.Launcher = launcher;
 			var gun0 = player.Allguns[0];
 			var shell = Obj("Shell", gun0).Add<ShellEject>();
@@ -479,7 +480,7 @@ namespace GameStart
 			lods.Add<Lodstatus>();
 			lods.Add<Enablethemeobjects>();
 			Obj("Dropzone").Add<Gizmoscolor>().Gizmoscolornew = new Color(1, 0, 0);
-			Fill("Virtualjoystick.M_BlockController", "playercontroller._Joystickinput");
+			Fill("Virtualjoystick.M_BlockController", "playercontroller._Joystickinput", "ProjectileDestoy.explosionEffect", "ProjectileDestoy.rocket", "ProjectileDestoy.Explosionobj");
 		}
 
 		static T Joystick<T>(string name, GameObject parent) where T : Component
