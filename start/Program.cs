@@ -61,7 +61,7 @@ namespace GameStart
 					case "click": return Find(w[1], true, out var clicked) ?? Click(clicked, w[2], string.Join(" ", w.Skip(3)));
 					case "set": return Find(w[1], false, out var target) ?? Set(target, w[2], string.Join(" ", w.Skip(3)));
 					case "key": Input.Tap(Enum.Parse<KeyCode>(w[1], true)); Engine.Run(0.04f); return "";
-					case "axis": Input.SetAxis(w[1], Number(w[2])); return "";
+					case "axis": Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Number(w[w.Length - 1])); return "";
 					case "drag": return Find(w[1], true, out var stick) ?? Drag(stick, Number(w[2]), Number(w[3]));
 					case "release":
 						if (Find(w[1], false, out var up) != null || !held.Remove(up)) return "not held: " + w[1] + "\n";

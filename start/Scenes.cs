@@ -366,6 +366,7 @@ namespace GameStart
 			var view = playerGo.Add<PhotonView>();
 			var controller = playerGo.Add<CharacterController>();
 			var player = playerGo.Add<playercontroller>();
+			player.jumpHeight = 8f;
 			player.TargeScript_obj = playerGo.Add<TargetScript>();
 			player.MyPlayerRenderer = Obj("Body", playerGo).Add<SkinnedMeshRenderer>();
 			player.PlayerImages = Assets<Texture>("Dress", Characters);
@@ -465,7 +466,7 @@ namespace GameStart
 			match.M_joyStick = new[] { waitStick, groundStick };
 			match.AllplayersCountTxt = Text("AllplayersCountTxt", ui.Allcontrols);
 			match.Botprefab = bot;
-			match.Botpoints = Enumerable.Range(0, 4).Select(i => Obj("Botpoint" + i, null, new Vector3(20 * i - 30, 1, 40)).transform).ToArray();
+			match.Botpoints = Enumerable.Range(0, 4).Select(i => Obj("Botpoint" + i, null, LevelPosition(0) + new Vector3(0, 1f - 400f, 25 * i - 150)).transform).ToArray();
 
 			// Editor tools: a small tree of LOD groups and the theme list.
 			var lods = Obj("Lods");
