@@ -93,7 +93,7 @@ namespace GameStart
 		/// placeholder child named after the field for art, widgets and other engine parts.</summary>
 		public static void Fill(params string[] leaveEmpty)
 		{
-			foreach (var script in made.ToList().Where(g => g).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
+			foreach (var script in made.ToList().Where(g => g).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(m => !(m is PhotonView)).ToList())
 				for (Type type = script.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
 					foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					{
@@ -167,6 +167,7 @@ namespace GameStart
 					case Camera cam: sb.Append(" fov=").Append(cam.fieldOfView); break;
 					case Renderer ren: sb.Append(ren.enabled ? "" : " (renderer off)"); break;
 					case Light l: sb.Append(l.enabled ? " light on" : " light off"); break;
+					case LODGroup lod: sb.Append(lod.enabled ? " lod" : " lod off"); break;
 				}
 			if (go.transform.localScale != Vector3.one) sb.Append(" scale=").Append(go.transform.localScale);
 			Gizmos.Drawn.Clear();

@@ -57,6 +57,8 @@ namespace GameStart
 				{
 					case "wait": Engine.Run(Number(w[1])); return "";
 					case "quit": quit = true; return "";
+					case "show" when w[1] == "Screen":
+						return "Screen scene=" + Engine.SceneName + " fullScreen=" + Screen.fullScreen + " quality=" + QualitySettings.level + " timeScale=" + Time.timeScale + "\n";
 					case "show": return Find(w[1], false, out var shown) ?? Build.Show(shown);
 					case "click": return Find(w[1], true, out var clicked) ?? Click(clicked, w[2], string.Join(" ", w.Skip(3)));
 					case "set": return Find(w[1], false, out var target) ?? Set(target, w[2], string.Join(" ", w.Skip(3)));

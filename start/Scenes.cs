@@ -202,6 +202,11 @@ namespace GameStart
 		{
 			Begin();
 			bool multiplayer = Menupage.IsMultiplayer;
+			// First, as the scene's script order has it: Levelshandler reads the chopper's place in Awake.
+			var roomGo = Obj("RoomManager");
+			roomGo.Add<PhotonView>();
+			roomGo.Add<RoomManager>();
+			var match = roomGo.Add<M_IngameHandler>();
 			Box("Ground", null, new Vector3(0, -1, 0), new Vector3(6000, 2, 6000), "Ground");
 			var graphicsMap = Obj("GraphicsMap");
 			Obj("MainEnvironment");
@@ -448,7 +453,7 @@ namespace GameStart
 			bullet.Allanimators = new[] { rootAnim };
 			bullet.Clips = Assets<AudioClip>("Bulletsound", 2);
 			bullet.Allweapons = Many("Finalweapon", bulletGo, Guns, false);
-			Obj("Playerposition", null, new Vector3(0, 1, 0)).Add<Setplayerposition>();
+			Obj("Playerposition", null, new Vector3(10, 1, 10)).Add<Setplayerposition>();
 
 			var levels = Obj("Levelshandler").Add<Levelshandler>();
 			levels.Alllevels = Enumerable.Range(0, Levels).Select(i => Obj("Level" + (i + 1), null, LevelPosition(i))).ToList();
@@ -457,10 +462,6 @@ namespace GameStart
 			levels.MainPlayerChar = playerGo;
 			ui.ChoperObj = chopper;
 
-			var roomGo = Obj("RoomManager");
-			roomGo.Add<PhotonView>();
-			roomGo.Add<RoomManager>();
-			var match = roomGo.Add<M_IngameHandler>();
 			match.MyPlayer_Ref = player;
 			match.Player_Mobj = playerGo;
 			match.M_joyStick = new[] { waitStick, groundStick };
