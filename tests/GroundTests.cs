@@ -87,6 +87,14 @@ public class GroundTests : Play
 		Assert.True(player.transform.position.z > start.z + 5);
 		Run("drag Joystickcircle -1 0", "wait 1", "release Joystickcircle");
 		Assert.True(player.transform.position.x < start.x - 3);
+		var water = new GameObject("Pond");
+		water.tag = "Water";
+		water.AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+		water.transform.position = player.transform.position + new Vector3(0, -1.5f, 3);
+		Run("axis Vertical 1", "wait 0.5", "axis Vertical 0");
+		Assert.Same(player.Waterfootsounds, player.footSounds);
+		Run("axis Vertical -1", "wait 1", "axis Vertical 0");
+		Assert.Same(player.Normalfootsounds, player.footSounds);
 		float ground = player.transform.position.y;
 		Run("click UIcontrol CheckJumpfunc", "wait 0.2");
 		Assert.True(player.transform.position.y > ground + 0.8f);

@@ -102,6 +102,10 @@ public class MultiplayerTests : Play
 		Assert.Equal("Alive : 1 / 5", Get<Text>("AllplayersCountTxt").text);
 		Assert.True(Find("WaitingControls").activeInHierarchy);
 		Assert.True(PhotonNetwork.room.IsOpen);
+		Assert.Same(M_IngameHandler.mee.MyPlayer_Ref, playercontroller.Obj);
+		Vector3 start = playercontroller.Obj.transform.position;
+		Run("drag Waitjoystick 0 1", "wait 1", "release Waitjoystick");
+		Assert.True(playercontroller.Obj.transform.position.z > start.z + 3);
 		Run("key P", "wait 0.1");
 		Assert.Equal(4, AIproperties.AICount);
 		Assert.False(PhotonNetwork.room.IsOpen);

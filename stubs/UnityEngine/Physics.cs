@@ -178,6 +178,7 @@ namespace UnityEngine
 		{
 			Vector3 c = self.Center, e = self.Extents;
 			Collider stop = null;
+			bool up = d >= 0;
 			foreach (var o in All)
 			{
 				if (o == self || o.isTrigger || Own(self, o)) continue;
@@ -185,9 +186,9 @@ namespace UnityEngine
 				bool apart = false;
 				for (int a = 0; a < 3; a++) if (a != axis && Math.Abs(c[a] - oc[a]) >= e[a] + oe[a] - Skin) apart = true;
 				if (apart) continue;
-				float gap = d >= 0 ? (oc[axis] - oe[axis]) - (c[axis] + e[axis]) : (c[axis] - e[axis]) - (oc[axis] + oe[axis]);
+				float gap = up ? (oc[axis] - oe[axis]) - (c[axis] + e[axis]) : (c[axis] - e[axis]) - (oc[axis] + oe[axis]);
 				if (gap < -Skin || gap > Math.Abs(d) + Skin) continue;
-				d = Math.Sign(d) * Math.Max(0f, gap);
+				d = (up ? 1 : -1) * Math.Max(0f, gap);
 				stop = o;
 			}
 			return stop;
