@@ -188,7 +188,7 @@ public class Characterselection : MonoBehaviour
 			col.a = 0.5f;
 			Previousbutton.color =  col;
 		}
-		if(Charindexvalue >= 29)
+		if(Charindexvalue >= Charprices.Length-1)
 		{
 			col.a = 0.5f;
 			Nextbutton.color = col;
