@@ -121,7 +121,9 @@ namespace GameStart
 			{
 				var c = FindComponent(t, name, owner);
 				if (c != null || !Engineish(t) || t.IsAbstract || typeof(Rigidbody).IsAssignableFrom(t) || typeof(Collider).IsAssignableFrom(t)) return c;
-				return Placeholder(name, owner).AddComponent(t);
+				var part = Placeholder(name, owner).AddComponent(t);
+				if (part is AudioSource source) source.clip = new AudioClip { name = name };
+				return part;
 			}
 			if (typeof(Object).IsAssignableFrom(t)) { var a = (Object)Activator.CreateInstance(t); a.name = name; return a; }
 			return null;

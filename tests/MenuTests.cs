@@ -12,7 +12,9 @@ public class MenuTests : Play
 	[Fact]
 	public void MenuButtonsOpenEachPageAndComeBack()
 	{
-		Menu("Menupage ShowMissionsspage");
+		Run("wait 25", "click Menupage ShowMissionsspage");
+		Assert.True(Menupage.Obj.Butttonsound.isPlaying);
+		Run("wait 1");
 		Assert.True(On("Missionselectionpage") && !On("Menupage"));
 		Tap("Missionselectionpage ShowMenunow");
 		Assert.True(On("Menupage") && !On("Missionselectionpage"));
@@ -41,8 +43,10 @@ public class MenuTests : Play
 		Assert.Equal("2500", Text("Availablecash"));
 		Tap("Missionselectionpage Challengeclicked 16");
 		Assert.True(Logged("[billing] unlock_all_missions not bought") && !On("Loadingset") && On("Mission16/Lock"));
-		Run("click Missionselectionpage Challengeclicked 4");
+		Run("click Missionselectionpage Challengeclicked 4", "wait 0.02");
 		Assert.True(UIcontrol.Levelselected == 4 && On("Loadingset"));
+		Assert.Equal(0.4f, Get<Image>("Progressbar").fillAmount, 3);
+		Assert.Equal("40", Text("Loadingnumber"));
 		Run("wait 3");
 		Assert.Equal("Multiplayer_scene", Engine.SceneName);
 		Assert.Equal(0, Engine.ExceptionCount);
