@@ -24,6 +24,7 @@ public class FlightTests : Play
 		Assert.True(fly.transform.position.y < 300 && fly.transform.position.y < before - 50);
 		Assert.True(Find("Levelgraphics").activeSelf);
 		Assert.True(Vector3.Distance(Find("Flycamera").transform.position, fly.transform.position) < 30);
+		Assert.True(Vector3.Distance(Find("Followcamera").transform.position, fly.transform.position) < 30);
 		Run("key space");
 		Assert.Equal(1, fly.Flycount);
 		Assert.Equal(Vector3.one * 2, fly.prachuteobj.transform.localScale);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	static bool On(string name) => Find(name).activeSelf;
-	static string Text(string name) => Get<Text>(name).text;
 	static void Tap(params string[] clicks) { foreach (var c in clicks) Run("click " + c, "wait 1"); }
 	static void Menu(params string[] clicks) { Run("wait 25"); Tap(clicks); }
 

@@ -36,6 +36,8 @@ public abstract class Play : IDisposable
 
 	protected static GameObject Find(string name) => Build.Find(name);
 	protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+	protected static bool On(string name) => Find(name).activeSelf;
+	protected static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
 	protected static bool Logged(string text) => UnityEngine.Debug.Lines.Any(l => l != null && l.Contains(text));
 
 	public void Dispose() => File.Delete(prefs);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class PurchaseTests : Play
 {
-	static bool On(string name) => Find(name).activeSelf;
-	static string Text(string name) => Get<Text>(name).text;
 	static string NoAds => PlayerPrefs.GetString("NoAds");
 
 	[Fact]
