@@ -19,7 +19,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
 		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName && !i.cancelled);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
 		public static void print(object message) => Debug.Log(message);
 	}
 

@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
 	public enum KeyCode { None, Space, LeftControl, Mouse0, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
@@ -119,7 +118,7 @@ namespace UnityEngine
 		public static float fogStartDistance, fogEndDistance;
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{

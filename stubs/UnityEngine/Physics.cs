@@ -55,7 +55,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
+		public float mass = 1f, drag;
 		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		internal Vector3 force;
@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public float height = 2f, radius = 0.5f, stepOffset = 0.3f;
+		public float height = 2f, radius = 0.5f;
 		public Vector3 velocity { get; private set; }
 		public bool isGrounded { get; private set; }
 		internal override Vector3 Extents => Vector3.Scale(new Vector3(radius, height / 2f, radius), Scale);
