@@ -192,7 +192,7 @@ public class MultiplayerTests : Play
 	}
 
 	[Fact]
-	public void BotNamesComeFromTheNamesServiceWhenItAnswersAnArray()
+	public async Task BotNamesComeFromTheNamesServiceWhenItAnswersAnArray()
 	{
 		var listener = new HttpListener();
 		int port = new System.Random().Next(20000, 40000);
@@ -213,13 +213,13 @@ public class MultiplayerTests : Play
 		try
 		{
 			ToMatch();
-			for (int i = 0; i < 100 && !Logged("New Namess added"); i++) { Task.Delay(20).Wait(); Run("wait 0.02"); }
+			for (int i = 0; i < 100 && !Logged("New Namess added"); i++) { await Task.Delay(20); Run("wait 0.02"); }
 			Assert.Equal(new[] { "Ana", "Bo" }, Photonmanager.roboNamesForAI);
 			Run("key P", "wait 0.1");
 			Assert.All(M_IngameHandler.mee.allAIs, b => Assert.Contains(b.name, new[] { "Ana", "Bo" }));
 			Photonmanager.mee.getSomeNames();
-			server.Wait(5000);
-			for (int i = 0; i < 50; i++) { Task.Delay(20).Wait(); Run("wait 0.02"); }
+			await Task.WhenAny(server, Task.Delay(5000));
+			for (int i = 0; i < 50; i++) { await Task.Delay(20); Run("wait 0.02"); }
 			Assert.Equal(new[] { "Ana", "Bo" }, Photonmanager.roboNamesForAI);
 		}
 		finally
