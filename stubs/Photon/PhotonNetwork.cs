@@ -111,7 +111,6 @@ public static class PhotonNetwork
 	/// <summary>The in-process server's rooms.</summary>
 	public static readonly List<Room> rooms = new List<Room>();
 	public static ConnectionState connectionState { get; private set; }
-	public static bool insideLobby { get; private set; }
 	public static Room room { get; private set; }
 	public static PhotonPlayer player { get; private set; } = new PhotonPlayer(true, "");
 	public static bool autoCleanUpPlayerObjects = true;
@@ -126,7 +125,7 @@ public static class PhotonNetwork
 	/// <summary>Forgets the rooms and the connection, as a fresh start of the game does.</summary>
 	public static void Reset()
 	{
-		rooms.Clear(); room = null; insideLobby = false; connectionState = ConnectionState.Disconnected;
+		rooms.Clear(); room = null; connectionState = ConnectionState.Disconnected;
 		player = new PhotonPlayer(true, "");
 		Handler.queue.Clear();
 	}
@@ -143,7 +142,7 @@ public static class PhotonNetwork
 	public static bool JoinLobby()
 	{
 		if (!connectedAndReady || room != null) return false;
-		Handler.Queue(null, () => { insideLobby = true; Send("OnJoinedLobby"); });
+		Handler.Queue(null, () => Send("OnJoinedLobby"));
 		return true;
 	}
 
@@ -175,7 +174,6 @@ public static class PhotonNetwork
 
 	static void Enter(Room r)
 	{
-		insideLobby = false;
 		room = r;
 		r.players.Add(player);
 		if (r.master == null) r.master = player;
@@ -202,7 +200,6 @@ public static class PhotonNetwork
 		{
 			room?.RemovePlayer(player);
 			room = null;
-			insideLobby = false;
 			connectionState = ConnectionState.Disconnected;
 			Send("OnDisconnectedFromPhoton");
 		});

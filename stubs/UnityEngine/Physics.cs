@@ -153,9 +153,6 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-			=> Raycast(origin, direction, out _, maxDistance, layerMask);
-
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
 		{
 			return All.Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).Where(c =>
