@@ -21,8 +21,10 @@ namespace GameStart
 		public static void Begin() { made = new List<GameObject>(); placeholders.Clear(); }
 
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true, params Type[] components)
+			=> Make(name, parent, active, parent != null && parent.transform is RectTransform, components);
+
+		static GameObject Make(string name, GameObject parent, bool active, bool ui, Type[] components)
 		{
-			bool ui = parent != null && parent.transform is RectTransform;
 			var go = new GameObject(name, ui ? new[] { typeof(RectTransform) } : new Type[0]);
 			if (parent != null) go.transform.SetParent(parent.transform, false);
 			foreach (var t in components) go.AddComponent(t);
@@ -40,14 +42,7 @@ namespace GameStart
 
 		/// <summary>A UI object: a rectangle on the screen.</summary>
 		public static GameObject Ui(string name, GameObject parent = null, bool active = true, params Type[] components)
-		{
-			var go = new GameObject(name, typeof(RectTransform));
-			if (parent != null) go.transform.SetParent(parent.transform, false);
-			foreach (var t in components) go.AddComponent(t);
-			go.SetActive(active);
-			made.Add(go);
-			return go;
-		}
+			=> Make(name, parent, active, true, components);
 
 		public static T Add<T>(this GameObject go) where T : Component => go.AddComponent<T>();
 

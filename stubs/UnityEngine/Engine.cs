@@ -253,9 +253,12 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
+		static Action Builder(string scene) => builders.TryGetValue(scene, out var build) ? build
+			: throw new ArgumentException("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
+
 		internal static AsyncOperation QueueLoad(string scene, bool additive, bool async)
 		{
-			if (!builders.ContainsKey(scene)) throw new ArgumentException("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
+			Builder(scene);
 			var load = new Load { scene = scene, additive = additive, op = new AsyncOperation() };
 			if (!async) load.op.progress = 0.9f;
 			loads.Add(load);
@@ -266,7 +269,7 @@ namespace UnityEngine
 		/// loads. The scene's objects then wake in the order they were made.</summary>
 		public static void LoadNow(string scene, bool additive = false)
 		{
-			if (!builders.TryGetValue(scene, out var build)) throw new ArgumentException("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
+			var build = Builder(scene);
 			if (!additive)
 				foreach (var go in objects.ToList())
 					if (go && go.transform.parent == null && !go.keep) Kill(go);

@@ -19,8 +19,7 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 
 		internal Vector3 Center => transform.TransformPoint(center);
-		internal virtual Vector3 Extents => Abs(Vector3.Scale(Scale, size)) * 0.5f;
-		internal Vector3 Scale { get { Vector3 s = Vector3.one; for (var t = transform; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale); return s; } }
+		internal virtual Vector3 Extents => Abs(Vector3.Scale(transform.lossyScale, size)) * 0.5f;
 		static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 		internal bool Usable => enabled && gameObject.activeInHierarchy;
 	}
@@ -81,7 +80,7 @@ namespace UnityEngine
 		public float height = 2f, radius = 0.5f;
 		public Vector3 velocity { get; private set; }
 		public bool isGrounded { get; private set; }
-		internal override Vector3 Extents => Vector3.Scale(new Vector3(radius, height / 2f, radius), Scale);
+		internal override Vector3 Extents => Vector3.Scale(new Vector3(radius, height / 2f, radius), transform.lossyScale);
 
 		/// <summary>Moves by the motion, stopping at colliders axis by axis so that the body slides
 		/// along them; grounded when the downward part was stopped.</summary>
@@ -90,14 +89,12 @@ namespace UnityEngine
 			if (!enabled) return;
 			Vector3 start = transform.position;
 			var hits = new List<Collider>();
+			var colliders = Physics.Usable();
 			bool grounded = false;
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float d = motion[axis];
-				var hit = Physics.Sweep(this, axis, ref d);
+				var hit = Physics.Slide(this, axis, motion[axis], colliders);
 				if (hit != null) { hits.Add(hit); if (axis == 1 && motion.y <= 0) grounded = true; }
-				Vector3 step = Vector3.zero; step[axis] = d;
-				transform.position += step;
 			}
 			isGrounded = grounded;
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
@@ -114,7 +111,7 @@ namespace UnityEngine
 
 		/// <summary>Every collider and body, in the order they were made.</summary>
 		internal static readonly List<Component> parts = new List<Component>();
-		static List<Collider> All => parts.OfType<Collider>().Where(c => c.Usable).ToList();
+		internal static List<Collider> Usable() => parts.OfType<Collider>().Where(c => c.Usable).ToList();
 
 		static bool Inside(Collider c, Vector3 p)
 		{
@@ -128,7 +125,7 @@ namespace UnityEngine
 			hitInfo = default;
 			Vector3 dir = direction.normalized;
 			float best = maxDistance;
-			foreach (var c in All)
+			foreach (var c in Usable())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || Inside(c, origin)) continue;
 				Vector3 lo = c.Center - c.Extents, hi = c.Center + c.Extents;
@@ -155,7 +152,7 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
 		{
-			return All.Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).Where(c =>
+			return Usable().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).Where(c =>
 			{
 				Vector3 lo = c.Center - c.Extents, hi = c.Center + c.Extents, q = Vector3.zero;
 				for (int a = 0; a < 3; a++) q[a] = Mathf.Clamp(position[a], lo[a], hi[a]);
@@ -169,14 +166,15 @@ namespace UnityEngine
 			return false;
 		}
 
-		/// <summary>Moves the box of self along one axis by up to d; returns the collider that stops it
-		/// (d becomes the free distance). Triggers never stop it; boxes already overlapped are passed.</summary>
-		internal static Collider Sweep(Collider self, int axis, ref float d)
+		/// <summary>Moves the box of self along one axis by up to d; the first of the colliders in its
+		/// way stops it there and is returned. Triggers never stop it; boxes already overlapped are
+		/// passed.</summary>
+		internal static Collider Slide(Collider self, int axis, float d, List<Collider> colliders)
 		{
-			Vector3 c = self.Center, e = self.Extents;
 			Collider stop = null;
 			bool up = d >= 0;
-			foreach (var o in All)
+			Vector3 c = self.Center, e = self.Extents;
+			foreach (var o in colliders)
 			{
 				if (o == self || o.isTrigger || Own(self, o)) continue;
 				Vector3 oc = o.Center, oe = o.Extents;
@@ -188,12 +186,14 @@ namespace UnityEngine
 				d = (up ? 1 : -1) * Math.Max(0f, gap);
 				stop = o;
 			}
+			if (d != 0) { Vector3 step = Vector3.zero; step[axis] = d; self.transform.position += step; }
 			return stop;
 		}
 
 		internal static void Simulate(float dt)
 		{
 			var bodies = parts.OfType<Rigidbody>().Where(b => b.gameObject.activeInHierarchy && !b.isKinematic).ToList();
+			var colliders = Usable();
 			foreach (var b in bodies)
 			{
 				if (b.useGravity) b.velocity += gravity * dt;
@@ -203,18 +203,15 @@ namespace UnityEngine
 				var self = b.GetComponent<Collider>();
 				var now = new HashSet<Collider>();
 				Vector3 from = self != null ? self.Center : Vector3.zero;
-				for (int axis = 0; axis < 3; axis++)
-				{
-					float d = b.velocity[axis] * dt;
-					if (self != null && self.Usable && !self.isTrigger)
+				if (self == null || !self.Usable || self.isTrigger) b.transform.position += b.velocity * dt;
+				else
+					for (int axis = 0; axis < 3; axis++)
 					{
-						var hit = Sweep(self, axis, ref d);
+						var hit = Slide(self, axis, b.velocity[axis] * dt, colliders);
 						if (hit != null) { now.Add(hit); Vector3 v = b.velocity; v[axis] = 0; b.velocity = v; }
 					}
-					if (d != 0) { Vector3 step = Vector3.zero; step[axis] = d; b.transform.position += step; }
-				}
 				if (self != null && self.Usable)
-					foreach (var o in All)
+					foreach (var o in colliders)
 						if ((o.isTrigger || self.isTrigger) && o != self && !Own(self, o) && Overlap(from, self, o)) now.Add(o);
 				foreach (var o in now.Where(o => !b.touching.Contains(o)).ToList())
 				{
