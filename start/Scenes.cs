@@ -193,7 +193,11 @@ namespace GameStart
 			headBox.damageMultiplier = 2f;
 			var ai = go.Add<AIproperties>();
 			ai.Healthref = health;
-			ai.Allcomponents = new Behaviour[] { go.Add<TargetScript>() };
+			var weapon = go.Add<AgentWeapon>();
+			weapon.range = 300f;
+			weapon.rate = 0.5f;
+			weapon.damage = 4;
+			ai.Allcomponents = new Behaviour[] { go.Add<TargetScript>(), weapon };
 			ai.Aianimator = go.Add<Animator>();
 			return go;
 		}
@@ -453,7 +457,8 @@ namespace GameStart
 			bullet.Allanimators = new[] { rootAnim };
 			bullet.Clips = Assets<AudioClip>("Bulletsound", 2);
 			bullet.Allweapons = Many("Finalweapon", bulletGo, Guns, false);
-			Obj("Playerposition", null, new Vector3(10, 1, 10)).Add<Setplayerposition>();
+			// The waiting area, out of the bots' range.
+			Obj("Playerposition", null, new Vector3(600, 1, 10)).Add<Setplayerposition>();
 
 			var levels = Obj("Levelshandler").Add<Levelshandler>();
 			levels.Alllevels = Enumerable.Range(0, Levels).Select(i => Obj("Level" + (i + 1), null, LevelPosition(i))).ToList();

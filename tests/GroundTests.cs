@@ -51,17 +51,21 @@ public class GroundTests : Play
 	}
 
 	[Fact]
-	public void DeathOpensTheResumeCountdownThenFailsAndTheThirdDeathFailsAtOnce()
+	public void EnemyFireKillsAWaitingPlayerTheResumeCountdownFailsAndTheThirdDeathFailsAtOnce()
 	{
 		StartMission(1);
 		JumpAndLand();
-		Run("click Player DamagePlayer 40");
-		Assert.Equal(0.6f, Get<Image>("Healthvalue").fillAmount, 3);
-		Assert.Equal(UIcontrol.Obj.Bloodlevel2, Get<Image>("Hiteffect").sprite);
-		Run("click Player DamagePlayer 60", "wait 2.5");
+		var blood = new System.Collections.Generic.HashSet<Sprite>();
+		for (int i = 0; i < 120 && !Find("Resumepageset").activeSelf; i++)
+		{
+			Run("wait 1");
+			blood.Add(Get<Image>("Hiteffect").sprite);
+		}
 		Assert.True(Find("Resumepageset").activeSelf);
-		Assert.Equal(0.5f, Get<Image>("Resumefillimg").fillAmount, 1);
-		Run("click UIcontrol Watchvideobuttonclicked", "wait 3");
+		Assert.Equal(0f, Get<Image>("Healthvalue").fillAmount);
+		Assert.Subset(blood, new System.Collections.Generic.HashSet<Sprite> { UIcontrol.Obj.Bloodlevel1, UIcontrol.Obj.Bloodlevel2, UIcontrol.Obj.Bloodlevel3 });
+		Assert.All(UIcontrol.Obj.AllAIagents, a => Assert.False(a.GetComponent<AgentWeapon>().enabled));
+		Run("click UIcontrol Watchvideobuttonclicked", "wait 5");
 		Assert.False(Find("Resumepageset").activeSelf);
 		Assert.Equal("RETRY", Get<Text>("Nextbuttontext").text);
 		Assert.True(Find("Levelfailstarset").activeSelf);
@@ -134,6 +138,7 @@ public class GroundTests : Play
 		PlayerPrefs.SetInt(Upgradepage.Launchersavailable, 1);
 		StartMission(1);
 		var target = LandFacing("AIskydiver3_ground");
+		UIcontrol.Obj.DisEngageallAgents();
 		float health = playercontroller.Obj.hitpoints;
 		Run("click UIcontrol Throwgrenade", "wait 3");
 		Assert.Equal("0", Get<Text>("Availablegrenadestext").text);
@@ -155,15 +160,17 @@ public class GroundTests : Play
 	{
 		StartMission(1);
 		var target = LandFacing("AIskydiver3_ground");
+		UIcontrol.Obj.DisEngageallAgents();
+		float health = playercontroller.Obj.hitpoints;
 		var rocket = Poolmanager.Obj.GetPoolobject(19);
 		rocket.transform.position = target.transform.position + Vector3.right * 3;
 		Run("wait 5.1");
 		Assert.True(target.GetComponent<HealthScript>().health < 100);
-		Assert.Equal(100f, playercontroller.Obj.hitpoints);
+		Assert.Equal(health, playercontroller.Obj.hitpoints);
 		rocket = Poolmanager.Obj.GetPoolobject(19);
 		rocket.transform.position = playercontroller.Obj.transform.position + Vector3.up * 5;
 		Run("wait 5.1");
-		Assert.Equal(70f, playercontroller.Obj.hitpoints);
+		Assert.Equal(health - 30, playercontroller.Obj.hitpoints);
 	}
 
 	[Fact]

@@ -97,7 +97,7 @@ public class GameSceneScriptTests : Play
 	{
 		Assert.Equal("Multiplayer_scene", Engine.SceneName);
 		Assert.Equal(Find("Playerposition").transform.position, playercontroller.Obj.transform.position);
-		Assert.Contains("gizmo Sphere at (10.0, 1.0, 10.0) size 1 RGBA(0.00, 1.00, 0.00, 1.00)", Run("show Playerposition"));
+		Assert.Contains("gizmo Sphere at (600.0, 1.0, 10.0) size 1 RGBA(0.00, 1.00, 0.00, 1.00)", Run("show Playerposition"));
 		Assert.Contains("gizmo Sphere at (0.0, 0.0, 0.0) size 5 RGBA(1.00, 0.00, 0.00, 1.00)", Run("show Dropzone"));
 		Assert.Equal(0, Engine.ExceptionCount);
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the TacticalAI framework (not the framework itself), written from the scripts'
 // calls: hit boxes that pass damage to the agent's health script, which kills the agent at health 0
-// or less, and the target priority. No navigation and no shooting.
+// or less, and the target priority. No navigation; the agents' weapon is in AgentWeapon.cs.
 using System.Collections;
 using UnityEngine;
 
