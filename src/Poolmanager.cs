@@ -24,29 +24,30 @@ public class Poolmanager : MonoBehaviour {
 		pools = new List<GameObject>[Poolprefabs.Length];
 		for (int i = 0; i < Poolprefabs.Length; i++) {
 			pools[i] = new List<GameObject> ();
-			for (int j = 0; Poolprefabs[i] != null && j < Poolsize; j++) {
-				GameObject obj = Instantiate (Poolprefabs[i]);
-				obj.SetActive (false);
-				obj.transform.parent = transform;
-				pools[i].Add (obj);
-			}
+			for (int j = 0; Poolprefabs[i] != null && j < Poolsize; j++)
+				Addone (i);
 		}
 	}
 
 	/// <summary>
-	/// A free (inactive) object of the kind, activated; null when all are out.
+	/// A free (inactive) object of the kind, activated; when all are out, one more is made.
 	/// </summary>
 	public GameObject GetPoolobject(int kind)
 	{
-		foreach (GameObject obj in pools[kind]) {
-			if (!obj.activeSelf) {
-				obj.SetActive (true);
-				if (Lifetimes[kind] > 0)
-					StartCoroutine (Returnlater (obj, Lifetimes[kind]));
-				return obj;
-			}
-		}
-		return null;
+		GameObject free = pools[kind].Find (obj => !obj.activeSelf) ?? Addone (kind);
+		free.SetActive (true);
+		if (Lifetimes[kind] > 0)
+			StartCoroutine (Returnlater (free, Lifetimes[kind]));
+		return free;
+	}
+
+	GameObject Addone(int kind)
+	{
+		GameObject obj = Instantiate (Poolprefabs[kind]);
+		obj.SetActive (false);
+		obj.transform.parent = transform;
+		pools[kind].Add (obj);
+		return obj;
 	}
 
 	IEnumerator Returnlater(GameObject obj, float time)

@@ -58,14 +58,32 @@ public class raycastfire : MonoBehaviour
 		HitBox hitbox = hit.transform.GetComponent<HitBox>();
 		if (hitbox == null || hitbox.myScript.isDead)
 			return;
+		bool head = hit.collider.name == "NeckHead";
 		// The shot that would make the level's last kill becomes the final bullet, which kills.
 		if (!Menupage.IsMultiplayer && hitbox.myScript.health - damage <= 0 && UIcontrol.Noofenemieskilled + 1 >= UIcontrol.Leveltarget)
 		{
 			hitbox.myScript.health -= damage;
 			Finalbullet.Finalcharacterpos = hit.point;
 			playercontroller.Obj.Enablefinalbulletnow();
+			if (head)
+				Headshot();
 			return;
 		}
 		hitbox.ApplyDamage(damage, 10f, transform.forward, false, false);
+		if (head && hitbox.myScript.isDead)
+			Headshot();
+	}
+
+	/// <summary>A kill through the head counts, and the headshot sign shows for a moment.</summary>
+	void Headshot()
+	{
+		UIcontrol.Noofheadshots++;
+		UIcontrol.Obj.Headshotobj.SetActive(true);
+		Invoke("Hideheadshot", 1f);
+	}
+
+	void Hideheadshot()
+	{
+		UIcontrol.Obj.Headshotobj.SetActive(false);
 	}
 }

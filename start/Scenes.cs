@@ -180,14 +180,14 @@ namespace GameStart
 
 		static Vector3 LevelPosition(int i) => new Vector3(-200f + 20f * i, 400f, 300f);
 
-		/// <summary>A ground enemy: the agent's body and its head, both hit boxes.</summary>
+		/// <summary>A ground enemy: the agent's body and its head on top, both hit boxes.</summary>
 		static GameObject Enemy(string name, GameObject parent, Vector3 position, bool active)
 		{
 			var go = Box(name, parent, position, new Vector3(1, 2, 1), "HitBox");
 			go.SetActive(active);
 			var health = go.Add<HealthScript>();
 			go.Add<HitBox>().myScript = health;
-			var head = Box("NeckHead", go, position + new Vector3(0, 0.8f, 0), new Vector3(0.4f, 0.4f, 0.4f), "HitBox");
+			var head = Box("NeckHead", go, position + new Vector3(0, 1.2f, 0), new Vector3(0.4f, 0.4f, 0.4f), "HitBox");
 			var headBox = head.Add<HitBox>();
 			headBox.myScript = health;
 			headBox.damageMultiplier = 2f;
@@ -222,7 +222,7 @@ namespace GameStart
 			var enemy = Enemy("Enemy", templates, Vector3.zero, true);
 			var bot = Enemy("Bot", templates, Vector3.zero, true);
 			bot.Add<CommonPlayerScript>()._photonview = bot.Add<PhotonView>();
-			var skydiver = Box("AIskydiver", templates, Vector3.zero, new Vector3(1, 2, 1), "Untagged", 27);
+			var skydiver = Box("AIskydiver", templates, Vector3.zero, new Vector3(1, 2, 1), "AIhitbox", 27);
 			var ai = skydiver.Add<AIplayerflycontroller>();
 			ai._AIplayeranim = skydiver.Add<Animator>();
 			ai._Playerrigidbody = skydiver.Add<Rigidbody>();
@@ -233,10 +233,11 @@ namespace GameStart
 			ai.Parchutematobj = ai.Parachuteobj.Add<MeshRenderer>();
 			ai.Allparachutemats = Assets<Material>("Parachutemat", 3);
 			skydiver.Add<CreateAIplayer>().Groundenemy = enemy;
-			var grenade = Box("Grenade", templates, Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f));
+			// Grenades and rockets are on the AI layer, which the skydivers do not take for ground.
+			var grenade = Box("Grenade", templates, Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f), "Untagged", 27);
 			grenade.Add<Rigidbody>();
 			grenade.Add<ProjectileDestoy>();
-			var rocket = Box("Rocket", templates, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
+			var rocket = Box("Rocket", templates, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f), "Untagged", 27);
 			rocket.Add<Rigidbody>().useGravity = false;
 			rocket.Add<ProjectileDestoy>().delay = 5f;
 			var casing = Box("Casing", templates, Vector3.zero, new Vector3(0.05f, 0.05f, 0.05f));

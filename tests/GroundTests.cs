@@ -39,6 +39,32 @@ public class GroundTests : Play
 	}
 
 	[Fact]
+	public void AHeadKillCountsAndALastKillByABlastEndsTheLevelOnce()
+	{
+		StartMission(1);
+		var target = LandFacing("AIskydiver3_ground");
+		// The camera keeps its own pitch: a mouse move raises the aim to the head on top of the body.
+		var eye = playercontroller.Obj.mycamera.position;
+		string up = (System.Math.Atan2(target.transform.position.y + 1.2f - eye.y, Vector3.Distance(eye, target.transform.position)) * 180 / System.Math.PI).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		Run("axis Mouse Y " + up, "wait 0.02", "axis Mouse Y 0", "click UIcontrol Shootnow", "wait 0.5", "click UIcontrol Stopshootnow");
+		Assert.Equal(1, UIcontrol.Noofheadshots);
+		Assert.True(Find("Headshotobj").activeSelf);
+		Run("axis Mouse Y -" + up, "wait 0.02", "axis Mouse Y 0", "click UIcontrol Shootnow", "wait 0.7", "click UIcontrol Stopshootnow");
+		Assert.Equal(2, UIcontrol.Noofenemieskilled);
+		Assert.Equal(1, UIcontrol.Noofheadshots);
+		Poolmanager.Obj.GetPoolobject(19).transform.position = Find("AIskydiver1_ground").transform.position + Vector3.right * 3;
+		Run("wait 5.1");
+		Assert.Equal(3, UIcontrol.Noofenemieskilled);
+		Assert.False(playercontroller.Obj.Finalbulletnow);
+		Run("wait 3");
+		Assert.True(Find("Levelcompleteset").activeSelf);
+		Assert.Equal("1", Get<Text>("Totalheadshots").text);
+		Run("wait 5");
+		Assert.Equal(600, PlayerPrefs.GetInt(Upgradepage.Totalcash));
+		Assert.Equal(2, PlayerPrefs.GetInt(Upgradepage.Totalmissionsunlocked));
+	}
+
+	[Fact]
 	public void ReplayingAnEarlierLevelShowsTheRewardButPaysNothing()
 	{
 		StartMission(5);

@@ -123,7 +123,11 @@ namespace UnityEngine
 		static void Disable(GameObject go)
 		{
 			foreach (var c in go.components.ToList())
+			{
+				// A body that is put away forgets its contacts, so its next touch is a new contact.
+				if (c is Rigidbody body) body.touching.Clear();
 				if (c is MonoBehaviour m && m.enabledCalled) { m.enabledCalled = false; StopCoroutines(m); Call(m, "OnDisable"); }
+			}
 			foreach (Transform t in go.transform) if (t.gameObject.activeSelf) Disable(t.gameObject);
 		}
 
