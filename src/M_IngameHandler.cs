@@ -26,6 +26,10 @@ public class M_IngameHandler : MonoBehaviour
 	public GameObject Player_Mobj;
 	public GameObject Botprefab;
 	public Transform[] Botpoints;
+	/// <summary>
+	/// Seconds the master waits for players after joining before the match starts by itself.
+	/// </summary>
+	public float Waitingtime;
 
 	void Awake()
 	{
@@ -55,6 +59,8 @@ public class M_IngameHandler : MonoBehaviour
 		CommonLoading.hideLoading();
 		// Counts the multiplayer games, which Tutorialnew reads.
 		PlayerPrefs.SetInt("MplayCount", PlayerPrefs.GetInt("MplayCount") + 1);
+		if (PhotonNetwork.isMasterClient)
+			Invoke("ForceStart", Waitingtime);
 	}
 
 	/// <summary>

@@ -277,7 +277,7 @@ namespace GameStart
 			ui.Sniperscope = Image("Sniperscope", ui.Shootingcontrolset);
 			ui.WaitingControls = Ui("WaitingControls", ui.Allcontrols, false);
 			var waitStick = Joystick<Virtualjoystick>("Waitjoystick", ui.WaitingControls);
-			Text("Waitingtext", ui.WaitingControls, "Waiting for players... (master: P starts)");
+			Text("Waitingtext", ui.WaitingControls, "Waiting for players...");
 			var pause = Image("Pause", ui.Allcontrols);
 			ui.TargetObj = Ui("TargetObj", ui.Allcontrols);
 			ui.Targettext = Text("Targettext", ui.TargetObj);
@@ -473,6 +473,7 @@ namespace GameStart
 			match.M_joyStick = new[] { waitStick, groundStick };
 			match.AllplayersCountTxt = Text("AllplayersCountTxt", ui.Allcontrols);
 			match.Botprefab = bot;
+			match.Waitingtime = 20f;
 			match.Botpoints = Enumerable.Range(0, 4).Select(i => Obj("Botpoint" + i, null, LevelPosition(0) + new Vector3(0, 1f - 400f, 25 * i - 150)).transform).ToArray();
 
 			// Editor tools: a small tree of LOD groups and the theme list.

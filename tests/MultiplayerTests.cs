@@ -106,7 +106,7 @@ public class MultiplayerTests : Play
 		Vector3 start = playercontroller.Obj.transform.position;
 		Run("drag Waitjoystick 0 1", "wait 1", "release Waitjoystick");
 		Assert.True(playercontroller.Obj.transform.position.z > start.z + 3);
-		Run("key P", "wait 0.1");
+		Run("wait 20");
 		Assert.Equal(4, AIproperties.AICount);
 		Assert.False(PhotonNetwork.room.IsOpen);
 		Assert.Equal("Alive : 5 / 5", Get<Text>("AllplayersCountTxt").text);
@@ -135,7 +135,7 @@ public class MultiplayerTests : Play
 	public void DyingInAMatchGivesTheRankAndTheKillPay()
 	{
 		ToMatch();
-		Run("key P", "wait 0.1");
+		Run("wait 20");
 		M_IngameHandler.mee.allAIs[0].GetComponent<HitBox>().ApplyDamage(100, 0, Vector3.zero, false, false);
 		Run("wait 0.1", "click Player DamagePlayer 100", "wait 0.1");
 		Assert.True(playercontroller.Obj.IsDead);
@@ -175,7 +175,7 @@ public class MultiplayerTests : Play
 	public void NewMasterTakesOverTheBots()
 	{
 		ToMatch();
-		Run("key P", "wait 0.1");
+		Run("wait 20");
 		var ana = PhotonNetwork.room.AddRemotePlayer("Ana");
 		PhotonNetwork.SetMasterClient(ana);
 		var bot = M_IngameHandler.mee.allAIs[1];
@@ -215,7 +215,7 @@ public class MultiplayerTests : Play
 			ToMatch();
 			for (int i = 0; i < 100 && !Logged("New Namess added"); i++) { await Task.Delay(20); Run("wait 0.02"); }
 			Assert.Equal(new[] { "Ana", "Bo" }, Photonmanager.roboNamesForAI);
-			Run("key P", "wait 0.1");
+			Run("wait 20");
 			Assert.All(M_IngameHandler.mee.allAIs, b => Assert.Contains(b.name, new[] { "Ana", "Bo" }));
 			Photonmanager.mee.getSomeNames();
 			await Task.WhenAny(server, Task.Delay(5000));
