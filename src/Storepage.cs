@@ -30,11 +30,11 @@ public class Storepage : MonoBehaviour {
 
 	/// <summary>
 	/// Index 0 is the coin pack, the only consumable; the others name the unlocks of the
-	/// non-consumable list.
+	/// non-consumable list, and one past its last entry (7) names its first, no ads.
 	/// </summary>
 	public void Buyitem(int index)
 	{
-		AdManager.instance.BuyItem (index, index != 0, null);
+		AdManager.instance.BuyItem (index % InAppController.instance.NonConsumableProducts.Length, index != 0, null);
 		Menupage.Playbuttonsound ();
 	}
 

@@ -56,15 +56,47 @@ public class Upgradepage : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Multiplayer goes on to Photon, a campaign to the mission list.
+	/// Multiplayer goes on to Photon, a campaign to the mission list. A locked gun is offered for
+	/// sale instead, and the page stays.
 	/// </summary>
 	public void Playnow()
 	{
+		if (PlayerPrefs.GetString (Gunsunlocked) [Gunindexvalue] != '1') {
+			Loadinappnow ();
+			return;
+		}
 		UpgradeDown ();
 		if (Menupage.IsMultiplayer)
 			Menupage.Obj.ConnectToPhoton ();
 		else
 			Missionselectionpage.Obj.Invoke ("Missionselectionup", 0.15f);
+		Menupage.Playbuttonsound ();
+	}
+
+	/// <summary>
+	/// Guns unlock only all together, through the purchase.
+	/// </summary>
+	public void Loadinappnow()
+	{
+		AdManager.instance.BuyItem (1, true, null);
+		Menupage.Playbuttonsound ();
+	}
+
+	/// <summary>
+	/// The arrows go through the guns of the saved unlock string, one a press.
+	/// </summary>
+	public void Nextbuttonclicked()
+	{
+		if (Gunindexvalue < PlayerPrefs.GetString (Gunsunlocked).Length - 1)
+			Gunindexvalue++;
+		CheckGuns ();
+		Menupage.Playbuttonsound ();
+	}
+	public void Prevbuttonclicked()
+	{
+		if (Gunindexvalue > 0)
+			Gunindexvalue--;
+		CheckGuns ();
 		Menupage.Playbuttonsound ();
 	}
 

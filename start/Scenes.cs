@@ -134,6 +134,8 @@ namespace GameStart
 			upgrade.Setanim = Page(upgradeGo);
 			upgrade.Unlockallbutton = Offer("Unlockallbutton", upgradeGo, Checkunlockbutton.Buttonstats.unlockallweapons);
 			upgrade.Lockobj = Ui("Lockobj", upgradeGo);
+			Ui("Previousgunbutton", upgradeGo, true, typeof(Button));
+			Ui("Nextgunbutton", upgradeGo, true, typeof(Button));
 			var shop = Ui("Purchasegrenades", upgradeGo).Add<Purchasegrenades>();
 			shop.Grenadesprices = new[] { 500, 900, 1600 };
 			shop.Assigngrenades = new[] { 5, 10, 20 };

@@ -121,12 +121,27 @@ public class MenuTests : Play
 		Assert.False(On("Lockobj"));
 		Tap("Upgradepage Playnow");
 		Assert.True(On("Missionselectionpage") && !On("Upgradepage"));
-		PlayerPrefs.SetString(Upgradepage.Gunsunlocked, new string('0', 35));
 		Tap("Missionselectionpage ShowMenunow", "Menupage Gotomultiplayer", "Characterselection Gotoupgrade");
-		Assert.True(On("Lockobj"));
 		Tap("Upgradepage Playnow");
 		Assert.True(Logged("connect to photon") && On("Init_obj") && !On("Missionselectionpage"));
 		Assert.Equal(0, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void WeaponPageRefusesALockedGunAndCarriesAnUnlockedOneIntoTheMatch()
+	{
+		Menu("Menupage ShowUpgradenow true", "Characterselection Gotoupgrade", "Upgradepage Nextbuttonclicked");
+		Assert.True(On("Lockobj"));
+		Tap("Upgradepage Playnow");
+		Assert.True(Logged("[billing] unlock_all_guns not bought"));
+		Assert.True(On("Upgradepage") && !On("Missionselectionpage"));
+		Tap("Upgradepage Prevbuttonclicked", "Upgradepage Prevbuttonclicked");
+		Assert.Equal(0, Upgradepage.Gunindexvalue);
+		PlayerPrefs.SetString(Upgradepage.Gunsunlocked, new string('1', 35));
+		Tap("Upgradepage Nextbuttonclicked", "Upgradepage Nextbuttonclicked", "Upgradepage Nextbuttonclicked", "Upgradepage Playnow", "Missionselectionpage Challengeclicked 1");
+		Run("wait 1");
+		Assert.True(playercontroller.Obj.Allguns[3].activeSelf);
+		Assert.Equal(playercontroller.Obj.WeaponDamagevalues[3], playercontroller.Obj.Assignweapondamagevalue);
 	}
 
 	[Fact]
