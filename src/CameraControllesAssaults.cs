@@ -29,11 +29,17 @@ public class CameraControllesAssaults : MonoBehaviour
 		float y = Input.GetAxis("Mouse Y");
 		for (int i = 0; i < Input.touchCount; i++)
 		{
-			if (Input.GetTouch(i).fingerId == CamerafingerId)
+			Touch touch = Input.GetTouch(i);
+			// A new finger that is not on the joystick or the shoot button takes a free camera.
+			if (touch.phase == TouchPhase.Began && CamerafingerId == -1 && touch.fingerId != Virtualjoystick.Fingerid && touch.fingerId != Virtualjoystick.Fingerid1)
+				Virtualjoystick.StoreTouchId();
+			if (touch.fingerId == CamerafingerId)
 			{
-				x += (Input.GetTouch(i).position.x - firstPoint.x) * Sensitivity;
-				y += (Input.GetTouch(i).position.y - firstPoint.y) * Sensitivity;
-				firstPoint = Input.GetTouch(i).position;
+				x += (touch.position.x - firstPoint.x) * Sensitivity;
+				y += (touch.position.y - firstPoint.y) * Sensitivity;
+				firstPoint = touch.position;
+				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+					CamerafingerId = -1;
 			}
 		}
 		pitch = Mathf.Clamp(pitch - y, -60f, 60f);

@@ -65,12 +65,13 @@ namespace GameStart
 					case "key": Input.Tap(Enum.Parse<KeyCode>(w[1], true)); Engine.Run(0.04f); return "";
 					case "axis": Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Number(w[w.Length - 1])); return "";
 					case "drag": return Find(w[1], true, out var stick) ?? Drag(stick, Number(w[2]), Number(w[3]));
+					case "swipe": Swipe(Number(w[1]), Number(w[2])); return "";
 					case "release":
 						if (Find(w[1], false, out var up) != null || !held.Remove(up)) return "not held: " + w[1] + "\n";
 						foreach (var h in up.GetComponents<Component>().OfType<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData(null));
 						return "";
 				}
-				return "unknown command: " + w[0] + " (wait, click, show, set, key, axis, drag, release, quit)\n";
+				return "unknown command: " + w[0] + " (wait, click, show, set, key, axis, drag, release, swipe, quit)\n";
 			}
 			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
 			{
@@ -117,6 +118,24 @@ namespace GameStart
 			if (f == null) return "no field " + member + " on " + go.name + "\n";
 			f.SetValue(c, Parse(value, f.FieldType));
 			return "";
+		}
+
+		/// <summary>A finger of its own on the free screen: down, moving dx, dy pixels over half a
+		/// second of game time, then up.</summary>
+		static void Swipe(float dx, float dy)
+		{
+			const int moves = 24;
+			var touch = new Touch { fingerId = 7, position = new Vector2(900, 500), phase = TouchPhase.Began };
+			Vector2 step = new Vector2(dx, dy) * (1f / moves);
+			Input.touchList.Add(touch);
+			for (int i = 0; i <= moves + 1; i++)
+			{
+				if (i > moves) { touch.phase = TouchPhase.Ended; touch.deltaPosition = new Vector2(0, 0); }
+				else if (i > 0) { touch.phase = TouchPhase.Moved; touch.deltaPosition = step; touch.position += step; }
+				Input.touchList[Input.touchList.Count - 1] = touch;
+				Engine.Tick();
+			}
+			Input.touchList.RemoveAt(Input.touchList.Count - 1);
 		}
 
 		/// <summary>A finger on a joystick: x and y from -1 to 1 across its pad.</summary>

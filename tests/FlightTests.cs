@@ -50,6 +50,17 @@ public class FlightTests : Play
 	}
 
 	[Fact]
+	public void ASwipeInFreeFallTurnsTheHeading()
+	{
+		StartMission(2);
+		Run("wait 22");
+		var fly = Find("Flyplayer").transform;
+		float heading = fly.eulerAngles.y;
+		Run("swipe 300 0", "wait 0.1");
+		Assert.NotEqual(heading, fly.eulerAngles.y, 0);
+	}
+
+	[Fact]
 	public void SkydiversFallOpenParachutesAndLandAsGroundEnemies()
 	{
 		StartMission(1);
