@@ -103,6 +103,7 @@ namespace GameStart
 				var mi = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == "" ? 0 : 1));
 				if (mi == null) continue;
+				if (script is CallbacksController) return "refused: " + method + " is called only by the billing and ad services\n";
 				Engine.Call(script, method, arg == "" ? new object[0] : new[] { Parse(arg, mi.GetParameters()[0].ParameterType) });
 				return "";
 			}

@@ -21,7 +21,9 @@ public class PurchaseTests : Play
 		Assert.Equal("25000", Text("MultiplayerPage/Availablecahtext"));
 		Assert.Equal("true", NoAds);
 		Assert.Equal("Menu", Engine.SceneName);
-		Run("click Services InAppCallBacks COINS_25000");
+		CallbacksController.instance.InAppCallBacks("COINS_25000");
+		Assert.Equal(50000, Upgradepage.CheckCash());
+		Assert.StartsWith("refused", Run("click Services InAppCallBacks coins_25000"));
 		Assert.Equal(50000, Upgradepage.CheckCash());
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
@@ -76,9 +78,9 @@ public class PurchaseTests : Play
 	public void VideoRewardPaysCoinsOnlyWhenWatchedAndOtherRewardsShowThePopup()
 	{
 		Run("wait 25", "click Menupage ShowUpgradenow true", "wait 1", "click Characterselection ShowStorenow", "wait 1");
-		Run("click Services VideoRewardCallback false");
+		CallbacksController.instance.VideoRewardCallback(false);
 		Assert.Equal("0", Text("Availablecashtext"));
-		Run("click Services VideoRewardCallback true");
+		CallbacksController.instance.VideoRewardCallback(true);
 		Assert.Equal(500, Upgradepage.CheckCash());
 		Assert.Equal("500", Text("Availablecashtext"));
 		Assert.False(On("CoinsAddedPopUp"));
