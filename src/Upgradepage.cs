@@ -61,7 +61,7 @@ public class Upgradepage : MonoBehaviour {
 	/// </summary>
 	public void Playnow()
 	{
-		if (PlayerPrefs.GetString (Gunsunlocked) [Gunindexvalue] != '1') {
+		if (Gunlocked ()) {
 			Loadinappnow ();
 			return;
 		}
@@ -107,9 +107,16 @@ public class Upgradepage : MonoBehaviour {
 
 	public void CheckGuns()
 	{
-		// One '0' or '1' per gun, as Checkunlockbutton reads it; the lock shows over a locked gun.
-		char[] gunUnlockedvalue = PlayerPrefs.GetString (Gunsunlocked).ToCharArray ();
-		Lockobj.SetActive (gunUnlockedvalue [Gunindexvalue] != '1');
+		// The lock shows over a locked gun.
+		Lockobj.SetActive (Gunlocked ());
+	}
+
+	/// <summary>
+	/// One '0' or '1' per gun, as Checkunlockbutton reads it.
+	/// </summary>
+	static bool Gunlocked()
+	{
+		return PlayerPrefs.GetString (Gunsunlocked) [Gunindexvalue] != '1';
 	}
 
 	public static int CheckCash()
