@@ -324,6 +324,7 @@ public class AIplayerflycontroller : MonoBehaviour {
 			UIcontrol.Noofenemieskilled+=1;
 			UIcontrol.Obj.Settarget();
 			UIcontrol.Obj.CheckAliveCountfunc(null);
+			UIcontrol.Obj.CheckLastkill();
 
 		}
 	}

@@ -50,8 +50,6 @@ public class AIproperties : MonoBehaviour
 		UIcontrol.Noofenemieskilled += 1;
 		UIcontrol.Obj.Settarget();
 		UIcontrol.Obj.CheckAliveCountfunc(Menupage.IsMultiplayer ? gameObject : null);
-		// A last kill that no final bullet makes (a grenade or rocket) ends the level as that bullet does.
-		if (!Menupage.IsMultiplayer && UIcontrol.Noofenemieskilled == UIcontrol.Leveltarget && !playercontroller.Obj.Finalbulletnow)
-			UIcontrol.Obj.Invoke("ShowLevelComplete", 3f);
+		UIcontrol.Obj.CheckLastkill();
 	}
 }

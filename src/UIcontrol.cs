@@ -238,6 +238,14 @@ public class UIcontrol : MonoBehaviour
 		if (!Menupage.IsMultiplayer)
 		Targettext.text = Noofenemieskilled+" / "+Leveltarget;
 	}
+	/// <summary>A last single-player kill that no final bullet makes ends the level as that bullet does; the agents stop at once.</summary>
+	public void CheckLastkill()
+	{
+		if (Menupage.IsMultiplayer || Noofenemieskilled != Leveltarget || playercontroller.Obj.Finalbulletnow)
+			return;
+		DisEngageallAgents();
+		Invoke("ShowLevelComplete", 3f);
+	}
     public void CheckAliveCountfunc(GameObject DeadObject=null)
     {
 		Numberofenemiesalive -= 1;

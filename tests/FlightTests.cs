@@ -92,4 +92,25 @@ public class FlightTests : Play
 		Assert.Equal("1 / 3", Get<Text>("Targettext").text);
 		Assert.Equal("2", Get<Text>("Alivetext").text);
 	}
+
+	[Fact]
+	public void RocketsKillingEverySkydiverInTheAirEndTheLevelWithOneExplosionEach()
+	{
+		StartMission(2);
+		Run("wait 16");
+		foreach (var name in new[] { "AIskydiver1", "AIskydiver2", "AIskydiver3" })
+		{
+			var rocket = Poolmanager.Obj.GetPoolobject(19);
+			rocket.transform.position = Find(name).transform.position - Vector3.up * 2;
+			rocket.GetComponent<Rigidbody>().velocity = Vector3.up * 60;
+			Run("wait 0.2");
+		}
+		Assert.Equal(3, System.Linq.Enumerable.Count(Poolmanager.Obj.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Explosion")));
+		Assert.Equal("3 / 3", Text("Targettext"));
+		Run("wait 3.5");
+		Assert.True(On("Levelcompleteset"));
+		Assert.Equal("3", Text("Totalkills"));
+		Assert.Equal(700, PlayerPrefs.GetInt(Upgradepage.Totalcash));
+		Assert.Equal(3, PlayerPrefs.GetInt(Upgradepage.Totalmissionsunlocked));
+	}
 }

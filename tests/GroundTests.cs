@@ -52,14 +52,21 @@ public class GroundTests : Play
 		Run("axis Mouse Y -" + up, "wait 0.02", "axis Mouse Y 0", "click UIcontrol Shootnow", "wait 0.7", "click UIcontrol Stopshootnow");
 		Assert.Equal(2, UIcontrol.Noofenemieskilled);
 		Assert.Equal(1, UIcontrol.Noofheadshots);
-		Poolmanager.Obj.GetPoolobject(19).transform.position = Find("AIskydiver1_ground").transform.position + Vector3.right * 3;
-		Run("wait 5.1");
+		// The level-1 players, shown when the tutorial ends, are still alive when a rocket makes the winning kill.
+		Find("Level1players").SetActive(true);
+		var rocket = Poolmanager.Obj.GetPoolobject(19);
+		rocket.transform.position = Find("AIskydiver1_ground").transform.position - Vector3.right * 3;
+		rocket.GetComponent<Rigidbody>().velocity = Vector3.right * 60;
+		Run("wait 0.2");
 		Assert.Equal(3, UIcontrol.Noofenemieskilled);
 		Assert.False(playercontroller.Obj.Finalbulletnow);
+		float health = playercontroller.Obj.hitpoints;
 		Run("wait 3");
 		Assert.True(Find("Levelcompleteset").activeSelf);
 		Assert.Equal("1", Get<Text>("Totalheadshots").text);
-		Run("wait 5");
+		Run("wait 17");
+		Assert.Equal(health, playercontroller.Obj.hitpoints);
+		Assert.True(Find("Levelcompletstarset").activeSelf);
 		Assert.Equal(600, PlayerPrefs.GetInt(Upgradepage.Totalcash));
 		Assert.Equal(2, PlayerPrefs.GetInt(Upgradepage.Totalmissionsunlocked));
 	}

@@ -160,9 +160,10 @@ namespace UnityEngine
 			foreach (Transform c in t) Collect(c, list, inactive);
 		}
 
-		/// <summary>Calls the named method on every component of this object that has it.</summary>
+		/// <summary>Calls the named method on every component of this active object that has it.</summary>
 		public void SendMessage(string methodName, object value = null)
 		{
+			if (!activeInHierarchy) return;
 			foreach (var c in components.ToList())
 				if (c is MonoBehaviour m) Engine.Call(m, methodName, value == null ? new object[0] : new[] { value });
 		}

@@ -194,6 +194,8 @@ namespace UnityEngine
 		{
 			var bodies = parts.OfType<Rigidbody>().Where(b => b.gameObject.activeInHierarchy && !b.isKinematic).ToList();
 			var colliders = Usable();
+			// A contact pair is reported once per step, whichever of its bodies moved into the other.
+			var reported = new HashSet<(Collider, Collider)>();
 			foreach (var b in bodies)
 			{
 				if (b.useGravity) b.velocity += gravity * dt;
@@ -213,8 +215,9 @@ namespace UnityEngine
 				if (self != null && self.Usable)
 					foreach (var o in colliders)
 						if ((o.isTrigger || self.isTrigger) && o != self && !Own(self, o) && Overlap(from, self, o)) now.Add(o);
-				foreach (var o in now.Where(o => !b.touching.Contains(o)).ToList())
+				foreach (var o in now.Where(o => !b.touching.Contains(o) && !reported.Contains((o, self))).ToList())
 				{
+					reported.Add((self, o));
 					if (o.isTrigger || self.isTrigger)
 					{
 						b.gameObject.SendMessage("OnTriggerEnter", o);
