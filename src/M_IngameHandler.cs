@@ -83,6 +83,7 @@ public class M_IngameHandler : MonoBehaviour
 		AIproperties.AICount = seats;
 		Debug.Log("Match started with " + seats + " bots");
 		RoomManager.mee.roomOpenCloseCheck();
+		UIcontrol.Obj.WaitingControls.SetActive(false);
 		UIcontrol.Obj.ShowFlycontrolsnow();
 	}
 

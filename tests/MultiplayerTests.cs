@@ -111,6 +111,7 @@ public class MultiplayerTests : Play
 		Assert.False(PhotonNetwork.room.IsOpen);
 		Assert.Equal("Alive : 5 / 5", Get<Text>("AllplayersCountTxt").text);
 		Assert.True(Find("Flycontrolset").activeInHierarchy);
+		Assert.False(Find("WaitingControls").activeSelf);
 		var bots = M_IngameHandler.mee.allAIs.ToList();
 		for (int i = 0; i < 3; i++) bots[i].GetComponent<HitBox>().ApplyDamage(100, 0, Vector3.zero, false, false);
 		Run("wait 0.1");
