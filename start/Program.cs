@@ -73,7 +73,7 @@ namespace GameStart
 				}
 				return "unknown command: " + w[0] + " (wait, click, show, set, key, axis, drag, release, swipe, quit)\n";
 			}
-			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidCastException)
 			{
 				return "cannot read '" + line.Trim() + "': " + e.Message + "\n";
 			}
