@@ -192,7 +192,7 @@ public class Finalbullet : MonoBehaviour
 				GameObject poolobject = Poolmanager.Obj.GetPoolobject(0);
 				if (poolobject != null)
 				{
-					poolobject.transform.position = hit.point;
+					poolobject.transform.position = base.transform.position;
 				}
 				if ((bool)Source)
 				{

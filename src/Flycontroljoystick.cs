@@ -75,11 +75,11 @@ public class Flycontroljoystick : MonoBehaviour, IDragHandler, IEventSystemHandl
 
 	public static void StoreFingerId()
 	{
-		// Stores the id of the last touch in the list, not necessarily the touch that started this
-		// press.
+		// Stores the id of the touch that has just begun, the one that started this press.
 		for (int i = 0; i < Input.touchCount; i++)
 		{
-			Fingerid = Input.GetTouch(i).fingerId;
+			if (Input.GetTouch(i).phase == TouchPhase.Began)
+				Fingerid = Input.GetTouch(i).fingerId;
 		}
 	}
 

@@ -15,7 +15,7 @@ public class LightFlickering : MonoBehaviour
 	{
 	}
 
-	void Update ()
+	void OnEnable ()
 	{
 		MuzzleFlashLight = GetComponent<Light>();
 

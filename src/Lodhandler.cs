@@ -19,8 +19,8 @@ public class Lodhandler : MonoBehaviour
 
 	private void Start()
 	{
-		// Start appends without clearing, so every run in the editor adds the same LOD objects
-		// again and creates duplicates.
+		// Cleared first, so a run in the editor does not add the same LOD objects again.
+		Alllodobjects.Clear();
 		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{

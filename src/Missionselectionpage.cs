@@ -122,7 +122,7 @@ public class Missionselectionpage : MonoBehaviour {
 	public void Showmodenow()
 	{
 		MissionselectionDown ();
-		Menupage.Obj.Invoke ("Menupageup", 0.15f);
+		Modeselectionpage.Obj.Invoke ("Modeselectionup", 0.15f);
 		Menupage.Playbuttonsound ();
 	}
 	public void ShoTeamselectionnow()

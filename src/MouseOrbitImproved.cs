@@ -157,7 +157,7 @@ public class MouseOrbitImproved : MonoBehaviour
 				}
 				if (i != Ignorevalue)
 				{
-					Rotatenow();
+					Rotatenow(i);
 				}
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
@@ -168,7 +168,7 @@ public class MouseOrbitImproved : MonoBehaviour
 		}
 	}
 
-	private void Rotatenow()
+	private void Rotatenow(int i = -1)
 	{
 		if (!target)
 		{
@@ -178,7 +178,7 @@ public class MouseOrbitImproved : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = 0; i < Input.touchCount; i++)
+		if (i >= 0)
 		{
 			// The horizontal turn scales with distance, so the orbit feels the same at any range;
 			// for example, a 10 pixel drag at speed 120 and distance 10 turns about 9.6 degrees.

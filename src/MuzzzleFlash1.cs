@@ -13,7 +13,7 @@ public class MuzzzleFlash1 : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	void Update ()
+	void OnEnable ()
 	{
 		muzzleflash = GetComponent<Renderer>();
 

@@ -18,7 +18,7 @@ public class MuzzzleFlash2 : MonoBehaviour
 	/// <summary>
 	/// Shows the flash and spins it to a random yaw, then starts the flicker.
 	/// </summary>
-	void Update ()
+	void OnEnable ()
 	{
 		muzzleflash = GetComponent<Renderer>();
 		muzzleflash.enabled = true;

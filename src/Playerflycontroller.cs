@@ -78,7 +78,7 @@ public class Playerflycontroller : MonoBehaviour
 			
 		}
 		// Upgradepage.Gunindexvalue must be a valid index into Allguns.
-		if(Allguns.Length>1)
+		if(Allguns.Length>0)
 		Allguns[Upgradepage.Gunindexvalue].SetActive(true);
 		
 		Parachuterenderobj.material=Allparachutemats[Random.Range(0,Allparachutemats.Length)];
@@ -177,7 +177,7 @@ public class Playerflycontroller : MonoBehaviour
 		pos=Chopper.transform.position;
 		
 
-		if(pos.z<-800f && !IsJumped)
+		if(pos.z<-800f && !IsJumped && !IsInvoking("Flynow"))
 		Jumpnow();
 		
 		// Graphics are enabled once, the first time the player is below height 300.
@@ -301,10 +301,12 @@ public class Playerflycontroller : MonoBehaviour
 			if(horizontal<-diff && !Playeranim.GetBool("Leftlean"))
 			{
 				Resetall();
+				Playeranim.SetBool("Leftlean",true);
 			}
 			if(horizontal>diff && !Playeranim.GetBool("Rightlean"))
 			{
 				Resetall();
+				Playeranim.SetBool("Rightlean",true);
 			}
 			
 		}

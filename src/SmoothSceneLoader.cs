@@ -129,7 +129,7 @@ public class SmoothSceneLoader : MonoBehaviour {
 
     
 
-        if (counter == allSceneObjects.Length - 2)
+        if (counter == allSceneObjects.Length)
         {
 
             CancelInvoke("RunnTimerUpdate");

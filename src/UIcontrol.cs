@@ -284,7 +284,7 @@ public class UIcontrol : MonoBehaviour
     public void Shootnow()
     {
 		Enableshoot = true;
-		// Records the finger of the last touch in the list as the shooting finger; -1 means no
+		// Records the finger of the touch that has just begun as the shooting finger; -1 means no
 		// finger.
 		Virtualjoystick.StoreFingerId1();
         playercontroller.Isshootingstopped = false;
@@ -502,14 +502,14 @@ public class UIcontrol : MonoBehaviour
             Nextbuttontext.text = "NEXT";
             Totalkills.text = Noofenemieskilled.ToString();
             Totalheadshots.text = Noofheadshots.ToString();
-            Totalreward.text = LevelRewardvalues[Levelselected].ToString();
+            Totalreward.text = LevelRewardvalues[Levelselected - 1].ToString();
             // Only finishing the highest unlocked level unlocks the next one and pays cash.
             // Replaying an earlier level shows the reward but adds nothing.
             if (Levelselected >= PlayerPrefs.GetInt(Upgradepage.Totalmissionsunlocked))
             {
                 PlayerPrefs.SetInt(Upgradepage.Totalmissionsunlocked, PlayerPrefs.GetInt(Upgradepage.Totalmissionsunlocked) + 1);
 
-                Upgradepage.Addcash(LevelRewardvalues[Levelselected]);
+                Upgradepage.Addcash(LevelRewardvalues[Levelselected - 1]);
             }
         
            

@@ -96,11 +96,12 @@ public class Virtualjoystick : MonoBehaviour, IDragHandler,IPointerUpHandler, IP
     public static int Fingerid1 = -1;
     public static void StoreFingerId()
     {
-        // Keeps the finger id of the last touch in the list; with no touches the stored id stays
-        // the same.
+        // Keeps the finger id of the touch that has just begun; with none the stored id stays the
+        // same.
         for (int i = 0; i < Input.touchCount; ++i)
         {
-            Fingerid = Input.GetTouch(i).fingerId;
+            if (Input.GetTouch(i).phase == TouchPhase.Began)
+                Fingerid = Input.GetTouch(i).fingerId;
         }
     }
 
@@ -108,7 +109,8 @@ public class Virtualjoystick : MonoBehaviour, IDragHandler,IPointerUpHandler, IP
     {
         for (int i = 0; i < Input.touchCount; ++i)
         {
-            Fingerid1 = Input.GetTouch(i).fingerId;
+            if (Input.GetTouch(i).phase == TouchPhase.Began)
+                Fingerid1 = Input.GetTouch(i).fingerId;
         }
     }
 

@@ -124,6 +124,13 @@ public class playercontroller : Photon.PunBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        // The helper made in Awake goes with the player; on a scene unload it may be gone first.
+        if (reference)
+            Destroy(reference.gameObject);
+    }
+
     void Awake()
     {
         reference = new GameObject().transform;
@@ -477,7 +484,7 @@ public class playercontroller : Photon.PunBehaviour
 
             }
         }
-        else
+        else if (!isenabled)
         {
             controller.enabled = false;
         }
@@ -632,9 +639,11 @@ public class playercontroller : Photon.PunBehaviour
         }
     }
     [PunRPC]
-    void DisconnectPlayer(PhotonPlayer M_KickPlayer)
+    void DisconnectPlayer(PhotonPlayer M_KickPlayer, PhotonMessageInfo info)
     {
-        PhotonNetwork.CloseConnection(M_KickPlayer);
+        // Only the player named, or the master itself, may ask to close that player's connection.
+        if (info.sender == M_KickPlayer || info.sender.IsMasterClient)
+            PhotonNetwork.CloseConnection(M_KickPlayer);
 
     }
     public void Enablefinalbulletnow()
@@ -712,7 +721,8 @@ public class playercontroller : Photon.PunBehaviour
     float prevfovvalue;
     void ResetcamerFieldofview()
     {
-        if (UIcontrol.Enablezoom)
+        // Undoes what the throw changed, even if the zoom was toggled during it.
+        if (CameraControllesAssaults.IsThrowinggrenade)
         {
             CameraControllesAssaults.IsThrowinggrenade = false;
             CameraControllesAssaults.myScript._Camera.fieldOfView = prevfovvalue;

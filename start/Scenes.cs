@@ -304,8 +304,7 @@ namespace GameStart
 			ui.Aliveenemieslesstext = Ui("Aliveenemieslesstext", canvas, false);
 			ui.Headshotobj = Ui("Headshotobj", canvas, false);
 			ui.LevelHealthvalues = Enumerable.Range(0, Levels).Select(i => 60 + 10 * i).ToArray();
-			// Read at Levelselected itself: level 1 reads element 1.
-			ui.LevelRewardvalues = Enumerable.Range(0, Levels + 1).Select(i => 500 + 100 * i).ToArray();
+			ui.LevelRewardvalues = Enumerable.Range(0, Levels).Select(i => 600 + 100 * i).ToArray();
 			ui.LevelEnemycountvalues = Enumerable.Range(0, Levels).Select(i => 3 + i / 5).ToArray();
 			ui.LevelTargetValues = ui.LevelEnemycountvalues.ToArray();
 			ui.Allsniperscopes = Assets<Sprite>("Scope", Guns);

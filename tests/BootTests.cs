@@ -9,7 +9,11 @@ public class BootTests : Play
 	{
 		Run("wait 5");
 		Assert.StartsWith("Intializing data objects  2", Get<Text>("MInfo_txt").text);
+		var last = new GameObject("Lastbootobject");
+		last.SetActive(false);
+		SmoothSceneLoader.mee.allSceneObjects[1001] = last;
 		Run("wait 20");
+		Assert.True(last.activeSelf);
 		Assert.Equal("Menu", Engine.SceneName);
 		Assert.True(Find("Menupage").activeInHierarchy);
 		Assert.Null(Find("LoadingCanvas"));

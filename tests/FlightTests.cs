@@ -37,6 +37,17 @@ public class FlightTests : Play
 	}
 
 	[Fact]
+	public void TheHelicopterPassingTheDropZoneJumpsThePlayerOnce()
+	{
+		StartMission(1);
+		Run("wait 2", "set Chopper CreateAIfromchopper.Speed 400");
+		var fly = Playerflycontroller.Obj;
+		for (int i = 0; i < 400 && !fly.IsJumped; i++) Run("wait 0.02");
+		Assert.True(Find("Chopper").transform.position.z < -800);
+		Assert.Equal(6f, fly.Playerrigidbody.velocity.z, 1);
+	}
+
+	[Fact]
 	public void SteeringMovesTheLandingPlace()
 	{
 		StartMission(1);
@@ -44,7 +55,9 @@ public class FlightTests : Play
 		Vector3 straight = playercontroller.Obj.transform.position;
 		GameStart.Program.Boot();
 		StartMission(1);
-		Run("wait 4", "click UIcontrol Jumpfromchopper", "wait 2", "drag Flyjoystick 1 0", "wait 3", "release Flyjoystick", "axis Horizontal -1", "wait 2", "axis Horizontal 0", "wait 35");
+		Run("wait 4", "click UIcontrol Jumpfromchopper", "wait 2", "drag Flyjoystick 1 0", "wait 3");
+		Assert.True(Playerflycontroller.Obj.Playeranim.GetBool("Rightlean"));
+		Run("release Flyjoystick", "axis Horizontal -1", "wait 2", "axis Horizontal 0", "wait 35");
 		Assert.True(Find("Player").activeSelf);
 		Assert.True(Vector3.Distance(straight, playercontroller.Obj.transform.position) > 20);
 	}
@@ -58,6 +71,14 @@ public class FlightTests : Play
 		float heading = fly.eulerAngles.y;
 		Run("swipe 300 0", "wait 0.1");
 		Assert.NotEqual(heading, fly.eulerAngles.y, 0);
+		// A second finger resting on the screen adds nothing to the turn.
+		var orbit = Get<MouseOrbitImproved>("Flycamera");
+		float x = orbit.x;
+		Run("swipe 30 0");
+		float alone = orbit.x - x;
+		Input.touchList.Add(new Touch { fingerId = 3, position = new Vector2(100, 100), phase = TouchPhase.Stationary });
+		Run("swipe 30 0");
+		Assert.Equal(alone, orbit.x - x - alone, 2);
 	}
 
 	[Fact]

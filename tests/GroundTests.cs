@@ -84,6 +84,16 @@ public class GroundTests : Play
 	}
 
 	[Fact]
+	public void TheLastLevelPaysItsOwnReward()
+	{
+		StartMission(30);
+		Run("wait 1");
+		UIcontrol.Obj.ShowLevelComplete();
+		Assert.Equal("3500", Text("Totalreward"));
+		Assert.Equal(3500, PlayerPrefs.GetInt(Upgradepage.Totalcash));
+	}
+
+	[Fact]
 	public void EnemyFireKillsAWaitingPlayerTheResumeCountdownFailsAndTheThirdDeathFailsAtOnce()
 	{
 		StartMission(1);
@@ -122,6 +132,8 @@ public class GroundTests : Play
 		Vector3 start = player.transform.position;
 		Run("axis Vertical 1", "wait 1", "axis Vertical 0");
 		Assert.True(player.transform.position.z > start.z + 5);
+		// Between physics steps the body is still there to be hit.
+		Assert.True(Physics.Raycast(player.transform.position + Vector3.up * 10, -Vector3.up, out RaycastHit hit) && hit.transform == player.transform);
 		Run("drag Joystickcircle -1 0", "wait 1", "release Joystickcircle");
 		Assert.True(player.transform.position.x < start.x - 3);
 		var water = new GameObject("Pond");
@@ -258,6 +270,8 @@ public class GroundTests : Play
 			lightOff |= !light.enabled;
 		}
 		Assert.True(flashOn && flashOff && lightOff);
+		// One flicker each, however long the trigger is held.
+		Assert.Equal(3, Engine.coroutines.Count(c => !c.done && (c.owner is MuzzzleFlash1 || c.owner is MuzzzleFlash2 || c.owner is LightFlickering)));
 		Run("click UIcontrol Stopshootnow", "wait 0.1");
 		Assert.False(flash.gameObject.activeSelf);
 	}

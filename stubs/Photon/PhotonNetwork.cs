@@ -82,6 +82,9 @@ public class Room
 	}
 }
 
+/// <summary>Handed to an RPC method whose last parameter asks for it: who sent the call.</summary>
+public struct PhotonMessageInfo { public PhotonPlayer sender; }
+
 public class PhotonView : MonoBehaviour
 {
 	/// <summary>Null for an object of the scene; another client's player for a remote copy.</summary>
@@ -97,10 +100,13 @@ public class PhotonView : MonoBehaviour
 		bool found = false;
 		foreach (var c in gameObject.GetComponents<MonoBehaviour>())
 		{
+			var args = parameters;
 			var mi = Engine.Find(c.GetType(), methodName, parameters.Length);
+			if (mi == null && (mi = Engine.Find(c.GetType(), methodName, parameters.Length + 1)) != null)
+				args = parameters.Append(new PhotonMessageInfo { sender = PhotonNetwork.player }).ToArray();
 			if (mi == null || !mi.IsDefined(typeof(PunRPC), true)) continue;
 			found = true;
-			Engine.Call(c, methodName, parameters);
+			Engine.Call(c, methodName, args);
 		}
 		if (!found) Debug.LogError("PhotonView with ID " + GetHashCode() + " has no method \"" + methodName + "\" marked with the [PunRPC] attribute");
 	}
