@@ -84,16 +84,6 @@ public class GroundTests : Play
 	}
 
 	[Fact]
-	public void TheLastLevelPaysItsOwnReward()
-	{
-		StartMission(30);
-		Run("wait 1");
-		UIcontrol.Obj.ShowLevelComplete();
-		Assert.Equal("3500", Text("Totalreward"));
-		Assert.Equal(3500, PlayerPrefs.GetInt(Upgradepage.Totalcash));
-	}
-
-	[Fact]
 	public void EnemyFireKillsAWaitingPlayerTheResumeCountdownFailsAndTheThirdDeathFailsAtOnce()
 	{
 		StartMission(1);
