@@ -77,7 +77,7 @@ public class Finalbullet : MonoBehaviour
 		// Half this distance is the speed cap; for example, 40 units away caps the bullet at 20
 		// units per second.
 		distance = Vector3.Distance(playercontroller.Obj.transform.position, Finalcharacterpos);
-		if ((bool)Source)
+		if (Source)
 		{
 			Source.clip = Clips[0];
 			Source.loop = false;
@@ -120,7 +120,7 @@ public class Finalbullet : MonoBehaviour
 				// the trigger reports it first.
 				return;
 			}
-			if ((bool)hit.transform.GetComponent<HitBox>())
+			if (hit.transform.GetComponent<HitBox>())
 			{
 				StartCoroutine(hit.transform.GetComponent<HitBox>().AddForceVector(base.transform.forward * 50f));
 				hit.transform.GetComponent<HitBox>().myScript.DeathCheck(IsGrenadeBlast: false);
@@ -131,21 +131,21 @@ public class Finalbullet : MonoBehaviour
 			Lookcharacternow = true;
 			Characterobj = hit.transform.gameObject;
 			Bullettransform.gameObject.SetActive(value: false);
-			if ((bool)Poolmanager.Obj)
+			if (Poolmanager.Obj)
 			{
 				GameObject poolobject = Poolmanager.Obj.GetPoolobject(0);
 				if (poolobject != null)
 				{
 					poolobject.transform.position = hit.point;
 				}
-				if ((bool)Source)
+				if (Source)
 				{
 					Source.clip = Clips[1];
 					Source.loop = false;
 					Source.Play();
 				}
 			}
-			if ((bool)UIcontrol.Obj)
+			if (UIcontrol.Obj)
 			{
 				UIcontrol.Obj.Invoke("ShowLevelComplete", 3f);
 			}
@@ -172,13 +172,13 @@ public class Finalbullet : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.transform.GetComponent<HitBox>())
+		if (col.transform.GetComponent<HitBox>())
 		{
 			if (Lookcharacternow)
 			{
 				return;
 			}
-			if ((bool)col.transform.GetComponent<HitBox>())
+			if (col.transform.GetComponent<HitBox>())
 			{
 				StartCoroutine(col.transform.GetComponent<HitBox>().AddForceVector(base.transform.forward * 50f));
 				col.transform.GetComponent<HitBox>().myScript.DeathCheck(IsGrenadeBlast: false);
@@ -187,21 +187,21 @@ public class Finalbullet : MonoBehaviour
 			Lookcharacternow = true;
 			Characterobj = col.transform.gameObject;
 			Bullettransform.gameObject.SetActive(value: false);
-			if ((bool)Poolmanager.Obj)
+			if (Poolmanager.Obj)
 			{
 				GameObject poolobject = Poolmanager.Obj.GetPoolobject(0);
 				if (poolobject != null)
 				{
 					poolobject.transform.position = base.transform.position;
 				}
-				if ((bool)Source)
+				if (Source)
 				{
 					Source.clip = Clips[1];
 					Source.loop = false;
 					Source.Play();
 				}
 			}
-			if ((bool)UIcontrol.Obj)
+			if (UIcontrol.Obj)
 			{
 				UIcontrol.Obj.Invoke("ShowLevelComplete", 3f);
 			}

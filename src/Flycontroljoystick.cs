@@ -26,7 +26,7 @@ public class Flycontroljoystick : MonoBehaviour, IDragHandler, IEventSystemHandl
 	private void Start()
 	{
 		Bgimage = GetComponent<Image>();
-		if ((bool)Tutorial.Obj)
+		if (Tutorial.Obj)
 		{
 			_Tutorialref = Tutorial.Obj;
 		}

@@ -24,7 +24,7 @@ public class Lodhandler : MonoBehaviour
 		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			if ((bool)componentsInChildren[i].GetComponent<LODGroup>())
+			if (componentsInChildren[i].GetComponent<LODGroup>())
 			{
 				Alllodobjects.Add(componentsInChildren[i].gameObject);
 			}
@@ -40,11 +40,11 @@ public class Lodhandler : MonoBehaviour
 			{
 				// GetChild throws rather than returning null when the index is out of range, so
 				// every LOD object needs at least two children.
-				if ((bool)Alllodobjects[i].transform.GetChild(0))
+				if (Alllodobjects[i].transform.GetChild(0))
 				{
 					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(value: false);
 				}
-				if ((bool)Alllodobjects[i].transform.GetChild(1))
+				if (Alllodobjects[i].transform.GetChild(1))
 				{
 					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(value: false);
 				}
@@ -65,7 +65,7 @@ public class Lodhandler : MonoBehaviour
 			Disablelods = false;
 			for (int j = 0; j < Alllodobjects.Count; j++)
 			{
-				if ((bool)Alllodobjects[j].GetComponent<LODGroup>())
+				if (Alllodobjects[j].GetComponent<LODGroup>())
 				{
 					Alllodobjects[j].GetComponent<LODGroup>().enabled = false;
 				}
@@ -76,7 +76,7 @@ public class Lodhandler : MonoBehaviour
 			Enablelods = false;
 			for (int k = 0; k < Alllodobjects.Count; k++)
 			{
-				if ((bool)Alllodobjects[k].GetComponent<LODGroup>())
+				if (Alllodobjects[k].GetComponent<LODGroup>())
 				{
 					Alllodobjects[k].GetComponent<LODGroup>().enabled = true;
 				}

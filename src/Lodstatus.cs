@@ -66,7 +66,7 @@ public class Lodstatus : MonoBehaviour
 		Transform[] componentsInChildren = base.transform.GetComponentsInChildren<Transform>();
 		foreach (Transform transform in componentsInChildren)
 		{
-			if ((bool)transform.GetComponent<LODGroup>())
+			if (transform.GetComponent<LODGroup>())
 			{
 				Alllodobjs.Add(transform.GetComponent<LODGroup>());
 			}

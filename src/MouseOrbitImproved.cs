@@ -102,7 +102,7 @@ public class MouseOrbitImproved : MonoBehaviour
 		_Layermaskval = ~(int)_Layermaskval;
 		Speedofcam = 0f;
 		Input.multiTouchEnabled = true;
-		if ((bool)Tutorial.Obj)
+		if (Tutorial.Obj)
 		{
 			_Tutorialobj = Tutorial.Obj;
 			IsTutorial = true;

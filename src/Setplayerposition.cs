@@ -6,7 +6,7 @@ public class Setplayerposition : MonoBehaviour {
 	/// Moves the ground player to this marker, if that player exists.
 	/// </summary>
 	void Start () {
-        if ((bool)playercontroller.Obj)
+        if (playercontroller.Obj)
         {
             playercontroller.Obj.transform.position = transform.position;
 
