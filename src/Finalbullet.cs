@@ -64,11 +64,11 @@ public class Finalbullet : MonoBehaviour
 		Weaponcamera.cullingMask = 0;
 		for (int i = 0; i < Allweapons.Length; i++)
 		{
-			Allweapons[i].SetActive(value: false);
+			Allweapons[i].SetActive(false);
 		}
 		// Upgradepage.Gunindexvalue must be a valid index into Allweapons, or this throws after
 		// every weapon has been hidden.
-		Allweapons[Upgradepage.Gunindexvalue].SetActive(value: true);
+		Allweapons[Upgradepage.Gunindexvalue].SetActive(true);
 		Allanimators[0].transform.localScale = Vector3.zero;
 		Followcamera.fieldOfView = 15f;
 		Bulletobj.isKinematic = false;
@@ -102,7 +102,7 @@ public class Finalbullet : MonoBehaviour
 			return;
 		}
 		// Speed grows by 0.5 per physics step from 0.5 up to distance / 2.
-		Bulletobj.velocity = base.transform.forward * speed;
+		Bulletobj.velocity = transform.forward * speed;
 		speed += 0.5f;
 		speed = Mathf.Clamp(speed, 0.5f, distance / 2f);
 		// The field of view widens 0.5 degrees per step from 15 to 80, so the zoom out finishes
@@ -112,7 +112,7 @@ public class Finalbullet : MonoBehaviour
 		Bullettransform.transform.Rotate(0f, 0f, 50f);
 		// The ray reaches only 0.5 units ahead, so a fast bullet can pass a thin collider between
 		// steps; OnTriggerEnter handles the same hit as well.
-		if (Physics.Raycast(base.transform.position, base.transform.forward, out hit, 0.5f))
+		if (Physics.Raycast(transform.position, transform.forward, out hit, 0.5f))
 		{
 			if (Lookcharacternow)
 			{
@@ -122,7 +122,7 @@ public class Finalbullet : MonoBehaviour
 			}
 			if (hit.transform.GetComponent<HitBox>())
 			{
-				StartCoroutine(hit.transform.GetComponent<HitBox>().AddForceVector(base.transform.forward * 50f));
+				StartCoroutine(hit.transform.GetComponent<HitBox>().AddForceVector(transform.forward * 50f));
 				hit.transform.GetComponent<HitBox>().myScript.DeathCheck(IsGrenadeBlast: false);
 			}
 			// Turning the body kinematic stops it where it hit, since the velocity is no longer
@@ -130,7 +130,7 @@ public class Finalbullet : MonoBehaviour
 			Bulletobj.isKinematic = true;
 			Lookcharacternow = true;
 			Characterobj = hit.transform.gameObject;
-			Bullettransform.gameObject.SetActive(value: false);
+			Bullettransform.gameObject.SetActive(false);
 			if (Poolmanager.Obj)
 			{
 				GameObject poolobject = Poolmanager.Obj.GetPoolobject(0);
@@ -180,19 +180,19 @@ public class Finalbullet : MonoBehaviour
 			}
 			if (col.transform.GetComponent<HitBox>())
 			{
-				StartCoroutine(col.transform.GetComponent<HitBox>().AddForceVector(base.transform.forward * 50f));
+				StartCoroutine(col.transform.GetComponent<HitBox>().AddForceVector(transform.forward * 50f));
 				col.transform.GetComponent<HitBox>().myScript.DeathCheck(IsGrenadeBlast: false);
 			}
 			Bulletobj.isKinematic = true;
 			Lookcharacternow = true;
 			Characterobj = col.transform.gameObject;
-			Bullettransform.gameObject.SetActive(value: false);
+			Bullettransform.gameObject.SetActive(false);
 			if (Poolmanager.Obj)
 			{
 				GameObject poolobject = Poolmanager.Obj.GetPoolobject(0);
 				if (poolobject != null)
 				{
-					poolobject.transform.position = base.transform.position;
+					poolobject.transform.position = transform.position;
 				}
 				if (Source)
 				{

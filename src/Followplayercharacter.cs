@@ -31,7 +31,7 @@ public class Followplayercharacter : MonoBehaviour
 		{
 			speed = 0.5f;
 		}
-		base.transform.position = Vector3.Lerp(base.transform.position, Followobj.transform.position, speed * Time.deltaTime);
-		base.transform.LookAt(Lookobj.transform);
+		transform.position = Vector3.Lerp(transform.position, Followobj.transform.position, speed * Time.deltaTime);
+		transform.LookAt(Lookobj.transform);
 	}
 }

@@ -10,6 +10,6 @@ public class Gizmoscolor : MonoBehaviour
 	{
 		Gizmos.color = Gizmoscolornew;
 		// Draws only in the editor scene view, as a marker of Radius units.
-		Gizmos.DrawSphere(base.transform.position, Radius);
+		Gizmos.DrawSphere(transform.position, Radius);
 	}
 }

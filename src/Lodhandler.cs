@@ -42,21 +42,21 @@ public class Lodhandler : MonoBehaviour
 				// every LOD object needs at least two children.
 				if (Alllodobjects[i].transform.GetChild(0))
 				{
-					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(value: false);
+					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(false);
 				}
 				if (Alllodobjects[i].transform.GetChild(1))
 				{
-					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(value: false);
+					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(false);
 				}
 				// After hiding both children, only one whose name contains "Low" is shown again,
 				// leaving the low detail model visible.
 				if (Alllodobjects[i].transform.GetChild(0).name.Contains("Low"))
 				{
-					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(value: true);
+					Alllodobjects[i].transform.GetChild(0).gameObject.SetActive(true);
 				}
 				if (Alllodobjects[i].transform.GetChild(1).name.Contains("Low"))
 				{
-					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(value: true);
+					Alllodobjects[i].transform.GetChild(1).gameObject.SetActive(true);
 				}
 			}
 		}

@@ -54,7 +54,7 @@ public class Lodstatus : MonoBehaviour
 				// Objects move into the theme list and are deactivated; running this twice adds
 				// them to the list twice.
 				_Enablethemeref.Allthemeobjs.Add(Alllodobjs[k].gameObject);
-				Alllodobjs[k].gameObject.SetActive(value: false);
+				Alllodobjs[k].gameObject.SetActive(false);
 			}
 		}
 	}
@@ -63,12 +63,12 @@ public class Lodstatus : MonoBehaviour
 	{
 		// Clearing first means repeated Getnow presses do not add duplicates.
 		Alllodobjs.Clear();
-		Transform[] componentsInChildren = base.transform.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		Transform[] componentsInChildren = transform.GetComponentsInChildren<Transform>();
+		foreach (Transform child in componentsInChildren)
 		{
-			if (transform.GetComponent<LODGroup>())
+			if (child.GetComponent<LODGroup>())
 			{
-				Alllodobjs.Add(transform.GetComponent<LODGroup>());
+				Alllodobjs.Add(child.GetComponent<LODGroup>());
 			}
 		}
 	}

@@ -93,8 +93,8 @@ public class MouseOrbitImproved : MonoBehaviour
 
 	private void Start()
 	{
-		IsTutorial = (IsRestrictCamera = false);
-		Vector3 eulerAngles = base.transform.eulerAngles;
+		IsTutorial = IsRestrictCamera = false;
+		Vector3 eulerAngles = transform.eulerAngles;
 		x = eulerAngles.y;
 		y = eulerAngles.x;
 		// Layers 0 to 3 form 15, and inverting it gives a mask of every layer except those four.
@@ -111,7 +111,7 @@ public class MouseOrbitImproved : MonoBehaviour
 		yMinLimit = 5f;
 		// Equal bounds fix the distance at 10 units, which turns off scroll zoom; flying raises it
 		// to 15.
-		distanceMin = (distanceMax = 10f);
+		distanceMin = distanceMax = 10f;
 		isRotatenow = false;
 		Rotatenow();
 		_pointereventdata = new PointerEventData(_Eventsystemref);
@@ -200,16 +200,16 @@ public class MouseOrbitImproved : MonoBehaviour
 		if (_Playerflycontroller.Flycount == 1)
 		{
 			Desiredcamspeed = 4f;
-			distanceMin = (distanceMax = 15f);
+			distanceMin = distanceMax = 15f;
 		}
 		Speedofcam = Mathf.Lerp(Speedofcam, Desiredcamspeed, 1f * Time.deltaTime);
 		rotation = Quaternion.Euler(y, x, 0f);
 		distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5f, distanceMin, distanceMax);
-		negDistance = new Vector3(0f, 0f, 0f - distance);
+		negDistance = new Vector3(0f, 0f, -distance);
 		// Places the camera distance units behind the target along the orbit rotation.
 		position = rotation * negDistance + target.position;
-		base.transform.rotation = Quaternion.Lerp(base.transform.rotation, rotation, Lerp_Roation * Time.deltaTime);
-		base.transform.position = Vector3.Lerp(base.transform.position, position, 2f * Speedofcam * Time.deltaTime);
+		transform.rotation = Quaternion.Lerp(transform.rotation, rotation, Lerp_Roation * Time.deltaTime);
+		transform.position = Vector3.Lerp(transform.position, position, 2f * Speedofcam * Time.deltaTime);
 	}
 
 	public static float ClampAngle(float angle, float min, float max)
